@@ -180,6 +180,7 @@ public class Ball2 : MonoBehaviour
             // Non-block hits restore Speed and add a slight downward pull, so a purely horizontal
             // path gains a vertical part. A zero velocity becomes (0, -0.04).
             rb2D.velocity = rb2D.velocity.normalized * Speed + Vector2.down * 0.04f;
+            GameView2.Instance.CheckAddScatter(this);
         }
     }
 

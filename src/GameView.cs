@@ -109,7 +109,7 @@ public class GameView : MonoBehaviour
 			switch (GameView2.Instance.adRewardCount)
 			{
 			case 0:
-				if (GameData.NoAds)
+				if (PrefData.IsNoAD())
 				{
 					adRewardCornerImage1.sprite = SpriteManager.Load("Ballz/1_0001_角标");
 					adRewardCornerImage2.sprite = SpriteManager.Load("Ballz/1_0001_角标");

@@ -894,7 +894,7 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         switch (adRewardCount)
         {
             case 0:
-                if (GameData.NoAds)
+                if (PrefData.IsNoAD())
                 {
                     GetRewardProp(adRewardType);
                     adRewardCD = 0;

@@ -168,14 +168,14 @@ namespace SnakeBalls
                 TJAD.BannerAD(false, "GAME_BANNER");
             });
             // The saved flag makes ShowStartView hide the restore button on future starts.
-            cb.Add(CallBackManager.PayResult.成功, delegate ()
+            cb.Add(CallBackManager.RestoreResult.成功, delegate ()
             {
                 PlayerPrefs.SetInt("Restore", 1);
                 TJAPP.ShowMessage("恢复成功");
                 CloseRestore();
                 HideRestore();
             });
-            cb.Add(CallBackManager.PayResult.失败, delegate ()
+            cb.Add(CallBackManager.RestoreResult.失败, delegate ()
             {
                 TJAPP.ShowMessage("恢复失败");
                 UISceneManager.Instance.PromitMsg("去除广告失败");

@@ -45,6 +45,7 @@ namespace SnakeBalls
         public GameObject preSceneObj;
         public GameObject sceneMask;
         private Transform sceneParent;
+        private PromitView promitView;
 
         private static float screenScale = -1;
         public static float ScreenScale
@@ -635,6 +636,10 @@ namespace SnakeBalls
 
         public void OnBuyCoinView()
         {
+            if (PKListener.State == GameState.OnStart)
+                SwitchScene(SceneName.ShopView, true);
+            else if (PKListener.State == GameState.OnEnd)
+                ShowScene(SceneName.ShopView, true);
         }
 
         public void OnNuyCoinCloseClick()
@@ -643,6 +648,7 @@ namespace SnakeBalls
         }
         public void PromitDifeCoin()
         {
+            ShowPromitView().ShowDeficCoin();
         }
 
         public void PromitDificCoin2()
@@ -728,6 +734,17 @@ namespace SnakeBalls
 
         public void PromitMsg(string msg)
         {
+            ShowPromitView().Toast(msg);
+        }
+
+        private PromitView ShowPromitView()
+        {
+            if (promitView == null)
+            {
+                promitView = Instantiate(Resources.Load<GameObject>("Scenes/PromitView"), sceneParent).GetComponent<PromitView>();
+            }
+            promitView.transform.SetAsLastSibling();
+            return promitView;
         }
 
         public void ClearAllBlock()
@@ -803,10 +820,12 @@ namespace SnakeBalls
             callbackInfo.Add(CallBackManager.ShareResult.成功, () =>
             {
                 TJAPP.ShowMessage("分享成功");
+                ShareCallback(true);
             });
             callbackInfo.Add(CallBackManager.ShareResult.失败, () =>
             {
                 TJAPP.ShowMessage("分享失败");
+                ShareCallback(false);
             });
 
             TJShare.Share(callbackInfo);

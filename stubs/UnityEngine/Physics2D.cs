@@ -1,0 +1,283 @@
+// Stand-in for the Unity engine 2D physics: Rigidbody2D, Box/CircleCollider2D, Collision2D and a plain Physics2D step (bounce, triggers).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum ForceMode2D { Force, Impulse }
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
+    public enum CollisionDetectionMode2D { Discrete, Continuous }
+    public enum RigidbodyInterpolation2D { None, Interpolate, Extrapolate }
+
+    public class PhysicsMaterial2D : Object { public float bounciness, friction = 0.4f; }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float angularVelocity, gravityScale = 1, mass = 1, drag, angularDrag = 0.05f;
+        public RigidbodyType2D bodyType;
+        public bool simulated = true, freezeRotation, useFullKinematicContacts;
+        public RigidbodyConstraints2D constraints;
+        public CollisionDetectionMode2D collisionDetectionMode;
+        public RigidbodyInterpolation2D interpolation;
+        public PhysicsMaterial2D sharedMaterial;
+        public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
+        public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
+        public float rotation { get { return transform.eulerAngles.z; } set { transform.rotation = Quaternion.Euler(0, 0, value); } }
+        public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
+        public void AddForce(Vector2 force, ForceMode2D mode) { if (mass > 0) velocity += force / mass; }
+        public void AddTorque(float torque) { }
+        public void MovePosition(Vector2 p) => position = p;
+        public void MoveRotation(float angle) => rotation = angle;
+        public void Sleep() { }
+        public void WakeUp() { }
+        public bool IsSleeping() => false;
+        public bool IsAwake() => true;
+    }
+
+    public abstract class Collider2D : Behaviour
+    {
+        public bool isTrigger, usedByEffector;
+        public Vector2 offset;
+        public PhysicsMaterial2D sharedMaterial;
+        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+        public bool IsTouching(Collider2D other) => Physics2D.Overlap(Physics2D.ShapeOf(this), Physics2D.ShapeOf(other), 0, out _, out _);
+        public bool OverlapPoint(Vector2 point) => Physics2D.Overlap(Physics2D.ShapeOf(this), new Physics2D.Shape { c = point }, 0, out _, out _);
+    }
+    public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; public float edgeRadius; public bool autoTiling; }
+    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
+
+    public struct ContactPoint2D
+    {
+        public Vector2 point, normal, relativeVelocity;
+        public float separation;
+        public Collider2D collider, otherCollider;
+        public Rigidbody2D rigidbody, otherRigidbody;
+    }
+
+    public class Collision2D
+    {
+        public Collider2D collider { get; internal set; }
+        public Collider2D otherCollider { get; internal set; }
+        public Rigidbody2D rigidbody { get; internal set; }
+        public Rigidbody2D otherRigidbody { get; internal set; }
+        public Vector2 relativeVelocity { get; internal set; }
+        public bool enabled => true;
+        public ContactPoint2D[] contacts { get; internal set; }
+        public int contactCount => contacts.Length;
+        public ContactPoint2D GetContact(int index) => contacts[index];
+        public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
+        public Transform transform => gameObject.transform;
+    }
+
+    public static class Physics2D
+    {
+        public static Vector2 gravity = new Vector2(0, -9.81f);
+        public static bool queriesHitTriggers = true, autoSimulation = true;
+        const float Skin = 0.005f;
+        static HashSet<(int, int)> triggers = new HashSet<(int, int)>(), contacts = new HashSet<(int, int)>();
+        static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+        internal static void ResetState() { triggers.Clear(); contacts.Clear(); ignored.Clear(); }
+        static (int, int) Key(Collider2D a, Collider2D b) => a.instanceId < b.instanceId ? (a.instanceId, b.instanceId) : (b.instanceId, a.instanceId);
+
+        public static void IgnoreCollision(Collider2D a, Collider2D b) => IgnoreCollision(a, b, true);
+        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore) { if (ignore) ignored.Add(Key(a, b)); else ignored.Remove(Key(a, b)); }
+
+        internal struct Shape
+        {
+            public bool box; public Vector2 c, half; public float r, angle;
+            public Vector2 Ext => box ? (angle == 0 ? half : new Vector2(Math.Abs((float)Math.Cos(angle)) * half.x + Math.Abs((float)Math.Sin(angle)) * half.y, Math.Abs((float)Math.Sin(angle)) * half.x + Math.Abs((float)Math.Cos(angle)) * half.y)) : new Vector2(r, r);
+        }
+
+        internal static Shape ShapeOf(Collider2D col)
+        {
+            var t = col.transform;
+            var ls = t.lossyScale;
+            var s = new Shape { c = t.TransformPoint(col.offset) };
+            if (col is CircleCollider2D cc) s.r = cc.radius * Math.Max(Math.Abs(ls.x), Math.Abs(ls.y));
+            else if (col is BoxCollider2D bc)
+            {
+                s.box = true;
+                s.half = new Vector2(Math.Abs(bc.size.x * ls.x) / 2 + bc.edgeRadius, Math.Abs(bc.size.y * ls.y) / 2 + bc.edgeRadius);
+                var rot = t.rotation;
+                s.angle = rot == Quaternion.identity ? 0 : rot.eulerAngles.z * Mathf.Deg2Rad;
+            }
+            return s;
+        }
+
+        static bool Near(Shape a, Vector2 ea, Shape b, Vector2 eb, float tol) =>
+            Math.Abs(a.c.x - b.c.x) <= ea.x + eb.x + tol && Math.Abs(a.c.y - b.c.y) <= ea.y + eb.y + tol;
+
+        static Vector2 Rot(Vector2 v, float a) { float c = (float)Math.Cos(a), s = (float)Math.Sin(a); return new Vector2(c * v.x - s * v.y, s * v.x + c * v.y); }
+
+        // overlap of a with b: normal points from b to a, depth > -tolerance
+        internal static bool Overlap(Shape a, Shape b, float tol, out Vector2 n, out float depth)
+        {
+            n = Vector2.up; depth = 0;
+            if (!a.box && !b.box)
+            {
+                var d = a.c - b.c; float dist = d.magnitude;
+                depth = a.r + b.r - dist;
+                if (dist > 1e-6f) n = d / dist;
+                return depth > Limit(tol);
+            }
+            if (a.box && !b.box) { bool r = Overlap(b, a, tol, out n, out depth); n = -n; return r; }
+            if (!a.box)
+            {
+                var local = Rot(a.c - b.c, -b.angle);
+                var cl = new Vector2(Mathf.Clamp(local.x, -b.half.x, b.half.x), Mathf.Clamp(local.y, -b.half.y, b.half.y));
+                Vector2 nl;
+                if (cl == local)
+                {
+                    float dx = b.half.x - Math.Abs(local.x), dy = b.half.y - Math.Abs(local.y);
+                    if (dx < dy) { nl = new Vector2(local.x >= 0 ? 1 : -1, 0); depth = dx + a.r; }
+                    else { nl = new Vector2(0, local.y >= 0 ? 1 : -1); depth = dy + a.r; }
+                }
+                else
+                {
+                    var diff = local - cl; float dist = diff.magnitude;
+                    nl = diff / dist; depth = a.r - dist;
+                }
+                n = Rot(nl, b.angle);
+                return depth > Limit(tol);
+            }
+            var dd = a.c - b.c;
+            float ox = a.half.x + b.half.x - Math.Abs(dd.x), oy = a.half.y + b.half.y - Math.Abs(dd.y);
+            if (ox < oy) { depth = ox; n = new Vector2(dd.x >= 0 ? 1 : -1, 0); } else { depth = oy; n = new Vector2(0, dd.y >= 0 ? 1 : -1); }
+            return ox > Limit(tol) && oy > Limit(tol);
+        }
+
+        static float Limit(float tol) => tol == 0 ? 1e-6f : -tol;
+        static float MinExtent(Shape s) => s.box ? Math.Min(s.half.x, s.half.y) : s.r;
+
+        struct Hit { public Collider2D a, b; public Rigidbody2D body; public Vector2 n, point, rel; }
+
+        internal static void Simulate(float dt)
+        {
+            var cols = new List<Collider2D>();
+            var bodyList = new List<Rigidbody2D>();
+            foreach (Collider2D c in Engine.FindAll(typeof(Collider2D), false))
+            {
+                if (!c.enabled) continue;
+                var rb = c.attachedRigidbody;
+                if (rb != null && !rb.simulated) continue;
+                if (rb != null && rb.bodyType == RigidbodyType2D.Static) rb = null;
+                cols.Add(c); bodyList.Add(rb);
+            }
+            int count = cols.Count;
+            var bodyOf = bodyList.ToArray();
+            var shapes = new Shape[count];
+            var exts = new Vector2[count];
+            for (int i = 0; i < count; i++) { shapes[i] = ShapeOf(cols[i]); exts[i] = shapes[i].Ext; }
+            var hits = new List<Hit>();
+            var seenTriggers = new HashSet<(int, int)>();
+            var triggerHits = new List<(Collider2D, Collider2D)>();
+            var touching = new HashSet<(int, int)>();
+            var own = new List<int>();
+            foreach (Rigidbody2D rb in Engine.FindAll(typeof(Rigidbody2D), false))
+            {
+                if (!rb.simulated || rb.bodyType == RigidbodyType2D.Static) continue;
+                bool dyn = rb.bodyType == RigidbodyType2D.Dynamic;
+                if (dyn)
+                {
+                    rb.velocity += gravity * rb.gravityScale * dt;
+                    if (rb.drag > 0) rb.velocity *= 1 / (1 + dt * rb.drag);
+                }
+                own.Clear();
+                float ext = float.MaxValue;
+                for (int i = 0; i < count; i++) if (ReferenceEquals(bodyOf[i], rb)) { own.Add(i); ext = Math.Min(ext, MinExtent(shapes[i])); }
+                float dist = rb.velocity.magnitude * dt;
+                int steps = ext == float.MaxValue || ext <= 0 ? 1 : Math.Min(1000, Math.Max(1, (int)Math.Ceiling(dist / (ext * 0.5f))));
+                var tr = rb.transform;
+                for (int s = 0; s < steps; s++)
+                {
+                    var v = rb.velocity * (dt / steps);
+                    if ((rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0;
+                    if ((rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
+                    if (v != Vector2.zero) tr.position += (Vector3)v;
+                    foreach (int ia in own)
+                    {
+                        var a = cols[ia];
+                        if (a.destroyed) continue;
+                        var sa = ShapeOf(a); var ea = sa.Ext;
+                        for (int ib = 0; ib < count; ib++)
+                        {
+                            var ob = bodyOf[ib];
+                            if (ReferenceEquals(ob, rb) || !Near(sa, ea, shapes[ib], exts[ib], 0)) continue;
+                            var b = cols[ib];
+                            bool otherDyn = !ReferenceEquals(ob, null) && ob.bodyType == RigidbodyType2D.Dynamic;
+                            if (b.destroyed || (dyn && otherDyn)) continue;
+                            bool trig = a.isTrigger || b.isTrigger;
+                            if (!trig && (!dyn || otherDyn)) continue;
+                            var key = Key(a, b);
+                            if (ignored.Contains(key) || !Overlap(sa, shapes[ib], 0, out var n, out var depth)) continue;
+                            if (trig)
+                            {
+                                if (seenTriggers.Add(key)) triggerHits.Add((a, b));
+                                continue;
+                            }
+                            tr.position += (Vector3)(n * depth);
+                            sa.c += n * depth;
+                            float vn = Vector2.Dot(rb.velocity, n);
+                            var before = rb.velocity;
+                            if (vn < 0) rb.velocity -= 2 * vn * n;
+                            touching.Add(key);
+                            if (!contacts.Contains(key) && !hits.Exists(h => Key(h.a, h.b).Equals(key)))
+                                hits.Add(new Hit { a = a, b = b, body = rb, n = n, point = sa.c - n * (sa.box ? 0 : sa.r), rel = before - (ob != null ? ob.velocity : Vector2.zero) });
+                        }
+                    }
+                }
+                foreach (int i in own) { shapes[i] = ShapeOf(cols[i]); exts[i] = shapes[i].Ext; }
+            }
+            // contacts stay while the shapes are within a small skin of each other
+            foreach (var key in contacts)
+                if (!touching.Contains(key))
+                {
+                    int a = cols.FindIndex(c => c.instanceId == key.Item1), b = cols.FindIndex(c => c.instanceId == key.Item2);
+                    if (a >= 0 && b >= 0 && Overlap(shapes[a], shapes[b], Skin, out _, out _)) touching.Add(key);
+                }
+            contacts = touching;
+            var entered = triggerHits.FindAll(p => !triggers.Contains(Key(p.Item1, p.Item2)));
+            triggers = seenTriggers;
+            foreach (var h in hits)
+            {
+                var ob = bodyOf[cols.IndexOf(h.b)];
+                var cp = new ContactPoint2D { point = h.point, normal = h.n, collider = h.b, otherCollider = h.a, rigidbody = ob, otherRigidbody = h.body, relativeVelocity = h.rel };
+                Deliver(h.a, h.body, "OnCollisionEnter2D", new Collision2D { collider = h.b, otherCollider = h.a, rigidbody = ob, otherRigidbody = h.body, relativeVelocity = h.rel, contacts = new[] { cp } });
+                var cp2 = cp; cp2.normal = -h.n; cp2.collider = h.a; cp2.otherCollider = h.b; cp2.rigidbody = h.body; cp2.otherRigidbody = ob;
+                Deliver(h.b, ob, "OnCollisionEnter2D", new Collision2D { collider = h.a, otherCollider = h.b, rigidbody = h.body, otherRigidbody = ob, relativeVelocity = -h.rel, contacts = new[] { cp2 } });
+            }
+            foreach (var (a, b) in entered)
+            {
+                Deliver(a, bodyOf[cols.IndexOf(a)], "OnTriggerEnter2D", b);
+                Deliver(b, bodyOf[cols.IndexOf(b)], "OnTriggerEnter2D", a);
+            }
+        }
+
+        static void Deliver(Collider2D self, Rigidbody2D body, string message, object arg)
+        {
+            if (self.destroyed) return;
+            SendTo(self.gameObject, message, arg);
+            if (body != null && body.gameObject != self.gameObject) SendTo(body.gameObject, message, arg);
+        }
+
+        static void SendTo(GameObject g, string message, object arg)
+        {
+            if (g.destroyed || !g.activeInHierarchy) return;
+            foreach (var c in g.comps.ToArray())
+                if (c is MonoBehaviour mb && mb.enabledSent && !mb.destroyed) Engine.Send(mb, message, arg);
+        }
+
+        public static Collider2D OverlapPoint(Vector2 point) => OverlapCircle(point, 0);
+        public static Collider2D OverlapCircle(Vector2 point, float radius) { var a = OverlapCircleAll(point, radius); return a.Length > 0 ? a[0] : null; }
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius)
+        {
+            var probe = new Shape { c = point, r = radius };
+            var r = new List<Collider2D>();
+            foreach (Collider2D c in Engine.FindAll(typeof(Collider2D), false))
+                if (c.enabled && (queriesHitTriggers || !c.isTrigger) && Overlap(probe, ShapeOf(c), 1e-6f, out _, out _)) r.Add(c);
+            return r.ToArray();
+        }
+    }
+}
