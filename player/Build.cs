@@ -41,7 +41,7 @@ namespace Player
         static readonly HashSet<string> Off = new HashSet<string>(Split(
             "StartView.restorePanel StartView.christmasSnow StartView.titleBorder StartView.shopRedDot StartView.chanllengeRedDot " +
             "NiuDanManager.NiuDanPanel NiuDanManager.getRewardPanel NiuDanManager.doingButton ShowLoading.overlay UISceneManager.sceneMask " +
-            "GameView2.shotPointer GameView2.ballNumText GameView2.flashImage GameView.pausePanel Skin.Board ChallengePopUpManager.popUp " +
+            "GameView2.shotPointer GameView2.ballNumText GameView2.flashImage GameView.pausePanel Skin.Board Skin.LockImg Skin.SkinPriceText ChallengePopUpManager.popUp " +
             "ChallengePopUpManager.itemTemplate"));
 
         // Left alone: state the scripts set, and prefab references (set by the scene code).

@@ -147,9 +147,10 @@ namespace Player
 
         /// <summary>
         /// Prints the active objects under ROOT, one a line, indented by depth: the name (NAME[k]
-        /// when siblings share it), the game scripts on it, its text, and "(disabled)" for a
-        /// disabled button; a "value" or "length" field of a script is shown as =N. Plain leaves
-        /// (nothing of these and no children) are left out unless "all" is asked.
+        /// when siblings share it), the game scripts on it, its text, "(disabled)" for a disabled
+        /// button, "(faded out)" for a CanvasGroup at alpha 0, the world position of an object outside the UI (the local one of a UI body); a "value", "length" or "propType"
+        /// field of a script is shown as =N. The plain body parts of a snake preview (Skin, NiuDanSkin) are left out
+        /// unless "all" is asked.
         /// </summary>
         static void Screen(string root, bool all, TextWriter output)
         {
@@ -167,13 +168,17 @@ namespace Player
             var scripts = t.GetComponents<Component>().Where(IsGame).ToList();
             if (scripts.Count > 0) sb.Append(" [").Append(string.Join(", ", scripts.Select(c => c.GetType().Name))).Append(']');
             foreach (var c in scripts)
-                foreach (var f in c.GetType().GetFields().Where(f => (f.Name == "value" || f.Name == "length") && f.FieldType == typeof(int)))
+                foreach (var f in c.GetType().GetFields().Where(f => f.Name == "value" || f.Name == "length" || f.Name == "propType"))
                     sb.Append(" =").Append(f.GetValue(c));
             var text = t.GetComponent<Text>();
             bool hasText = text != null && text.enabled && !string.IsNullOrEmpty(text.text);
             if (hasText) sb.Append(": \"").Append(text.text.Replace("\n", "\\n")).Append('"');
             var button = t.GetComponent<Button>();
             if (button != null && !button.enabled) sb.Append(" (disabled)");
+            var group = t.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha < 0.01f) sb.Append(" (faded out)");
+            if (!(t is RectTransform)) sb.Append(FormattableString.Invariant($" at ({t.position.x:0.0}, {t.position.y:0.0})"));
+            else if (t.GetComponent<Rigidbody2D>() != null) sb.Append(FormattableString.Invariant($" at ({t.localPosition.x:0}, {t.localPosition.y:0})"));
             lines.Add(sb.ToString());
             var children = Children(t).ToList();
             foreach (var c in children)
@@ -181,7 +186,9 @@ namespace Player
                 var same = children.Where(x => x.name == c.name).ToList();
                 Print(c, same.Count > 1 ? c.name + "[" + same.IndexOf(c) + "]" : c.name, depth + 1, all, lines);
             }
-            if (!all && depth > 0 && lines.Count == at + 1 && scripts.Count == 0 && button == null && !hasText) lines.RemoveAt(at);
+            if (!all && lines.Count == at + 1 && scripts.Count == 0 && button == null && !hasText && t.parent != null && t.parent.GetComponent<NiuDanSkin>() != null
+                && (t.name.StartsWith("Body") || t.name == "nameBg"))
+                lines.RemoveAt(at);
         }
     }
 }

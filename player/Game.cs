@@ -18,11 +18,13 @@ namespace Player
         /// <summary>
         /// A fresh start, as a new process: resets the engine onto dataPath (PlayerPrefs and saved
         /// runs live there) and the game's static fields, registers the scene and every prefab, and
-        /// loads "Main".
+        /// loads "Main", then runs its first frame (the Starts), as a device shows the scene before
+        /// the first touch. A seed makes the game's random draws (rows, boxes, prizes) repeat.
         /// </summary>
-        public static void Boot(string dataPath)
+        public static void Boot(string dataPath, int? seed = null)
         {
             Engine.Reset(dataPath);
+            if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
             FreshStatics();
             Before = Prepare;
             After = Finish;
@@ -58,6 +60,7 @@ namespace Player
             Engine.RegisterPrefab("Block", () => World<Block>("Block"));
             Engine.RegisterPrefab("BallPickup", () => World<BallPickup>("BallPickup"));
             SceneManager.LoadScene("Main");
+            Engine.Step(1);
         }
 
         static List<(FieldInfo field, object value, int count)> initial;
@@ -258,7 +261,7 @@ namespace Player
                     Add<ShowedList>(v.skinsGo);
                     break;
                 case global::GameView v:
-                    v.pausePanel = Node("pausePanel", v.transform, typeof(CanvasGroup), typeof(Image));
+                    v.pausePanel = Node("pausePanel", v.transform, false, typeof(CanvasGroup), typeof(Image));
                     Add<GamePauseView>(v.pausePanel);
                     v.adRewardCG = Node("adRewardCG", v.transform, typeof(CanvasGroup)).GetComponent<CanvasGroup>();
                     break;
@@ -291,6 +294,7 @@ namespace Player
                     Node("Text", v.ballStartBtn, typeof(Text)).GetComponent<Text>().text = "Ball";
                     Node("Lock", v.ballStartBtn, false, typeof(Image));
                     foreach (var o in new[] { v.shopBtn, v.shopRedDot, v.chanllengeBtn, v.chanllengeRedDot }) o.AddComponent<Animation>();
+                    Add<NoAdButton>(v.removeAdBtn.gameObject);
                     break;
                 case NiuDanManager n:
                     Node("Image", n.eggButtonObj.transform, typeof(Image));
@@ -298,6 +302,18 @@ namespace Player
                     Node("Light", panel, typeof(Image));
                     Node("NumText", Node("Coin", panel, typeof(Image)).transform, typeof(Text));
                     Add<NiuDanSkin>(Node("Snake", panel, false));
+                    // The capsules in the machine's glass: heavy enough that a kick lifts them a little.
+                    for (int i = 0; i < n.rigidbody2Ds.Length; i++)
+                    {
+                        n.rigidbody2Ds[i].mass = 50;
+                        n.rigidbody2Ds[i].transform.localPosition = new Vector3(-100 + 50 * i, 0, 0);
+                    }
+                    foreach (var (x, y, w, h) in new[] { (0f, -70f, 400f, 100f), (0f, 350f, 400f, 100f), (-200f, 140f, 100f, 520f), (200f, 140f, 100f, 520f) })
+                    {
+                        var glass = Node("glass", n.NiuDanPanel.transform).AddComponent<BoxCollider2D>();
+                        glass.transform.localPosition = new Vector3(x, y, 0);
+                        glass.size = new Vector2(w, h);
+                    }
                     break;
                 case NiuDanSkin s:
                     s.BigHeadDelta = new[] { new Vector2(100, 100), new Vector2(70, 70) };

@@ -16,6 +16,7 @@ public class ChallengePopUp : MonoBehaviour
     {
         this.index = index;
         gameObject.SetActive(true);
+        transform.SetAsLastSibling();
         titleText.text = "第" + (index + 1) + "关";
         missionText.text = ChallengeManager.GetGoal(index).GetMissionText();
         stateText.text = ChallengeCompletionSave.GetChallengeCompleted(index) ? "已完成" : "未完成";

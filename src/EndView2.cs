@@ -54,10 +54,12 @@ public class EndView2 : MonoBehaviour
 
     /// <summary>
     /// A new run, as GamePauseView.Restart: this view goes first, then the old game screen is
-    /// replaced.
+    /// replaced. That screen is switched off at once, so its balls do not reach the new screen's
+    /// bottom trigger while it fades.
     /// </summary>
     public void Restart()
     {
+        GameView2.Instance.gameObject.SetActive(false);
         UISceneManager.Instance.HideScene(false);
         TJGA.Event("button_restart");
         NormetiaAbtConfig<InsertAbt>.Get("GAME_RESTART").CheckAndShow(null);

@@ -248,7 +248,7 @@ namespace SnakeBalls
 
         /// <summary>
         /// A row of blocks, one of them cheap (1 to 3) and the others up to 5 + row number (at most
-        /// 50), with two pick-ups of 1 to 5 balls half a row above it.
+        /// 50), with two pick-ups of 1 to 5 balls, a third and two thirds of a row above it.
         /// </summary>
         void SpawnRow()
         {
@@ -264,13 +264,11 @@ namespace SnakeBalls
                 block.value = i == cheap ? Random.Range(1, 4) : Random.Range(1, maxValue + 1);
                 Place(block.transform, ColumnX[i], SpawnY);
             }
-            int first = Random.Range(0, ColumnX.Length);
-            int second = (first + Random.Range(1, ColumnX.Length)) % ColumnX.Length;
-            foreach (int i in new[] { first, second })
+            for (int i = 1; i <= 2; i++)
             {
                 BallPickup pickup = PrefabManager.New("BallPickup").GetComponent<BallPickup>();
                 pickup.value = Random.Range(1, 6);
-                Place(pickup.transform, ColumnX[i], SpawnY + RowSpacing / 2);
+                Place(pickup.transform, ColumnX[Random.Range(0, ColumnX.Length)], SpawnY + RowSpacing * i / 3);
             }
             rowCount++;
         }

@@ -540,7 +540,6 @@ namespace UnityEngine
         // ---------------- frame ----------------
         internal static void QueueMessage(string objectName, string method, string text) => messages.Add(new[] { objectName, method, text });
 
-        public static double T1, T2;
         static bool Ticks(MonoBehaviour mb) => !mb.destroyed && mb.started && mb.enabledSent;
 
         static void RunStarts()
@@ -588,11 +587,8 @@ namespace UnityEngine
                     try
                     {
                         Time.fixedTimeD += Time.fixedDeltaTime;
-                        var sw = System.Diagnostics.Stopwatch.StartNew();
                         Broadcast("FixedUpdate");
-                        T1 += sw.Elapsed.TotalMilliseconds; sw.Restart();
                         Physics2D.Simulate(Time.fixedDeltaTime);
-                        T2 += sw.Elapsed.TotalMilliseconds;
                     }
                     finally { Time.inFixed = false; }
                 }

@@ -19,7 +19,7 @@ namespace UnityEngine
         public virtual string name { get { return objName; } set { objName = value; } }
         public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => instanceId;
-        public override string ToString() => name + " (" + GetType().FullName + ")";
+        public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
         public override int GetHashCode() => instanceId;
         public override bool Equals(object other) => other is Object o ? this == o : (other == null && destroyed);
 

@@ -106,8 +106,12 @@ namespace UnityEngine
             return s;
         }
 
-        static bool Near(Shape a, Vector2 ea, Shape b, Vector2 eb, float tol) =>
-            Math.Abs(a.c.x - b.c.x) <= ea.x + eb.x + tol && Math.Abs(a.c.y - b.c.y) <= ea.y + eb.y + tol;
+        static void Bounds(Collider2D c, Shape[] shapes, float[] box, int i)
+        {
+            var s = shapes[i] = ShapeOf(c);
+            var e = s.Ext;
+            box[i * 4] = s.c.x - e.x; box[i * 4 + 1] = s.c.x + e.x; box[i * 4 + 2] = s.c.y - e.y; box[i * 4 + 3] = s.c.y + e.y;
+        }
 
         static Vector2 Rot(Vector2 v, float a) { float c = (float)Math.Cos(a), s = (float)Math.Sin(a); return new Vector2(c * v.x - s * v.y, s * v.x + c * v.y); }
 
@@ -151,7 +155,7 @@ namespace UnityEngine
         static float Limit(float tol) => tol == 0 ? 1e-6f : -tol;
         static float MinExtent(Shape s) => s.box ? Math.Min(s.half.x, s.half.y) : s.r;
 
-        struct Hit { public Collider2D a, b; public Rigidbody2D body; public Vector2 n, point, rel; }
+        struct Hit { public Collider2D a, b; public Rigidbody2D body, other; public Vector2 n, point, rel; }
 
         internal static void Simulate(float dt)
         {
@@ -168,11 +172,11 @@ namespace UnityEngine
             int count = cols.Count;
             var bodyOf = bodyList.ToArray();
             var shapes = new Shape[count];
-            var exts = new Vector2[count];
-            for (int i = 0; i < count; i++) { shapes[i] = ShapeOf(cols[i]); exts[i] = shapes[i].Ext; }
+            var box = new float[count * 4];   // axis-aligned bounds: minX, maxX, minY, maxY
+            for (int i = 0; i < count; i++) Bounds(cols[i], shapes, box, i);
             var hits = new List<Hit>();
             var seenTriggers = new HashSet<(int, int)>();
-            var triggerHits = new List<(Collider2D, Collider2D)>();
+            var triggerHits = new List<(int, int)>();
             var touching = new HashSet<(int, int)>();
             var own = new List<int>();
             foreach (Rigidbody2D rb in Engine.FindAll(typeof(Rigidbody2D), false))
@@ -189,22 +193,25 @@ namespace UnityEngine
                 for (int i = 0; i < count; i++) if (ReferenceEquals(bodyOf[i], rb)) { own.Add(i); ext = Math.Min(ext, MinExtent(shapes[i])); }
                 float dist = rb.velocity.magnitude * dt;
                 int steps = ext == float.MaxValue || ext <= 0 ? 1 : Math.Min(1000, Math.Max(1, (int)Math.Ceiling(dist / (ext * 0.5f))));
-                var tr = rb.transform;
+                var delta = Vector2.zero;   // the body's movement this step, applied to its transform once at the end
                 for (int s = 0; s < steps; s++)
                 {
                     var v = rb.velocity * (dt / steps);
                     if ((rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0;
                     if ((rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
-                    if (v != Vector2.zero) tr.position += (Vector3)v;
+                    delta += v;
                     foreach (int ia in own)
                     {
                         var a = cols[ia];
                         if (a.destroyed) continue;
-                        var sa = ShapeOf(a); var ea = sa.Ext;
+                        var sa = shapes[ia]; sa.c += delta; var ea = sa.Ext;
+                        float x0 = sa.c.x - ea.x, x1 = sa.c.x + ea.x, y0 = sa.c.y - ea.y, y1 = sa.c.y + ea.y;
                         for (int ib = 0; ib < count; ib++)
                         {
+                            int k = ib * 4;
+                            if (box[k] > x1 || box[k + 1] < x0 || box[k + 2] > y1 || box[k + 3] < y0) continue;
                             var ob = bodyOf[ib];
-                            if (ReferenceEquals(ob, rb) || !Near(sa, ea, shapes[ib], exts[ib], 0)) continue;
+                            if (ReferenceEquals(ob, rb)) continue;
                             var b = cols[ib];
                             bool otherDyn = !ReferenceEquals(ob, null) && ob.bodyType == RigidbodyType2D.Dynamic;
                             if (b.destroyed || (dyn && otherDyn)) continue;
@@ -214,21 +221,22 @@ namespace UnityEngine
                             if (ignored.Contains(key) || !Overlap(sa, shapes[ib], 0, out var n, out var depth)) continue;
                             if (trig)
                             {
-                                if (seenTriggers.Add(key)) triggerHits.Add((a, b));
+                                if (seenTriggers.Add(key)) triggerHits.Add((ia, ib));
                                 continue;
                             }
-                            tr.position += (Vector3)(n * depth);
+                            delta += n * depth;
                             sa.c += n * depth;
                             float vn = Vector2.Dot(rb.velocity, n);
                             var before = rb.velocity;
                             if (vn < 0) rb.velocity -= 2 * vn * n;
                             touching.Add(key);
                             if (!contacts.Contains(key) && !hits.Exists(h => Key(h.a, h.b).Equals(key)))
-                                hits.Add(new Hit { a = a, b = b, body = rb, n = n, point = sa.c - n * (sa.box ? 0 : sa.r), rel = before - (ob != null ? ob.velocity : Vector2.zero) });
+                                hits.Add(new Hit { a = a, b = b, body = rb, other = ob, n = n, point = sa.c - n * (sa.box ? 0 : sa.r), rel = before - (ob != null ? ob.velocity : Vector2.zero) });
                         }
                     }
                 }
-                foreach (int i in own) { shapes[i] = ShapeOf(cols[i]); exts[i] = shapes[i].Ext; }
+                if (delta != Vector2.zero) rb.transform.position += (Vector3)delta;
+                foreach (int i in own) Bounds(cols[i], shapes, box, i);
             }
             // contacts stay while the shapes are within a small skin of each other
             foreach (var key in contacts)
@@ -238,11 +246,11 @@ namespace UnityEngine
                     if (a >= 0 && b >= 0 && Overlap(shapes[a], shapes[b], Skin, out _, out _)) touching.Add(key);
                 }
             contacts = touching;
-            var entered = triggerHits.FindAll(p => !triggers.Contains(Key(p.Item1, p.Item2)));
+            var entered = triggerHits.FindAll(p => !triggers.Contains(Key(cols[p.Item1], cols[p.Item2])));
             triggers = seenTriggers;
             foreach (var h in hits)
             {
-                var ob = bodyOf[cols.IndexOf(h.b)];
+                var ob = h.other;
                 var cp = new ContactPoint2D { point = h.point, normal = h.n, collider = h.b, otherCollider = h.a, rigidbody = ob, otherRigidbody = h.body, relativeVelocity = h.rel };
                 Deliver(h.a, h.body, "OnCollisionEnter2D", new Collision2D { collider = h.b, otherCollider = h.a, rigidbody = ob, otherRigidbody = h.body, relativeVelocity = h.rel, contacts = new[] { cp } });
                 var cp2 = cp; cp2.normal = -h.n; cp2.collider = h.a; cp2.otherCollider = h.b; cp2.rigidbody = h.body; cp2.otherRigidbody = ob;
@@ -250,8 +258,8 @@ namespace UnityEngine
             }
             foreach (var (a, b) in entered)
             {
-                Deliver(a, bodyOf[cols.IndexOf(a)], "OnTriggerEnter2D", b);
-                Deliver(b, bodyOf[cols.IndexOf(b)], "OnTriggerEnter2D", a);
+                Deliver(cols[a], bodyOf[a], "OnTriggerEnter2D", cols[b]);
+                Deliver(cols[b], bodyOf[b], "OnTriggerEnter2D", cols[a]);
             }
         }
 
@@ -266,7 +274,7 @@ namespace UnityEngine
         {
             if (g.destroyed || !g.activeInHierarchy) return;
             foreach (var c in g.comps.ToArray())
-                if (c is MonoBehaviour mb && mb.enabledSent && !mb.destroyed) Engine.Send(mb, message, arg);
+                if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Engine.Send(mb, message, arg);   // disabled behaviours get them too, as in Unity
         }
 
         public static Collider2D OverlapPoint(Vector2 point) => OverlapCircle(point, 0);
