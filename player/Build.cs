@@ -2,7 +2,6 @@
 // UI nodes, and a generic fill of a component's serialized fields with child objects named
 // after the fields, steered by a few tables (array sizes, parents, inactive objects).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -18,7 +17,7 @@ namespace Player
         {
             ["NiuDanSkin.Body"] = 5, ["NiuDanSkin.BigHeadDelta"] = 2, ["NiuDanSkin.NormalHeadDelta"] = 2,
             ["NiuDanSkin.HBdyPosition"] = 5, ["NiuDanSkin.NBdyPosition"] = 5,
-            ["ShopView.buyItems"] = 3, ["NiuDanManager.rigidbody2Ds"] = 5,
+            ["NiuDanManager.rigidbody2Ds"] = 5,
         };
 
         // The field's object goes under the object of another field of the same component.
@@ -41,7 +40,7 @@ namespace Player
         static readonly HashSet<string> Off = new HashSet<string>(Split(
             "StartView.restorePanel StartView.christmasSnow StartView.titleBorder StartView.shopRedDot StartView.chanllengeRedDot " +
             "NiuDanManager.NiuDanPanel NiuDanManager.getRewardPanel NiuDanManager.doingButton ShowLoading.overlay UISceneManager.sceneMask " +
-            "GameView2.shotPointer GameView2.ballNumText GameView2.flashImage GameView.pausePanel Skin.Board Skin.LockImg Skin.SkinPriceText ChallengePopUpManager.popUp " +
+            "GameView2.shotPointer GameView2.ballNumText GameView2.flashImage Skin.Board Skin.LockImg Skin.SkinPriceText ChallengePopUpManager.popUp " +
             "ChallengePopUpManager.itemTemplate"));
 
         // Left alone: state the scripts set, and prefab references (set by the scene code).

@@ -38,7 +38,7 @@ namespace Player
                     case "move": Engine.PointerMove(Num(a[1]), Num(a[2])); Engine.Step(1); break;
                     case "release": Engine.PointerUp(Num(a[1]), Num(a[2])); Engine.Step(1); break;
                     case "key":
-                        if (a[1] != "escape") throw new ArgumentException("only the escape (back) key is known");
+                        if (a[1] != "escape") throw new CommandException("only the escape (back) key is known");
                         Engine.KeyDown(KeyCode.Escape);
                         Engine.Step(1);
                         break;
@@ -51,14 +51,13 @@ namespace Player
                     case "screenoff": com.tj.sdk.TJScreenBroadcastReceiver.ScreenOff(); Engine.Step(1); break;
                     case "screen": Screen(a.Length > 1 && a[1] != "all" ? a[1] : "Canvas", a.Last() == "all", output); break;
                     case "quit": Engine.ApplicationQuit(); return false;
-                    default: throw new ArgumentException("unknown command; " + Help);
+                    default: throw new CommandException("unknown command; " + Help);
                 }
             }
             catch (Exception e)
             {
                 if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-                string at = e.StackTrace?.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.Contains(":line")) ?? "";
-                output.WriteLine("error: " + (e is IndexOutOfRangeException && at == "" ? "missing argument; " + Help : e.GetType().Name + ": " + e.Message + (at == "" ? "" : " (" + at + ")")));
+                output.WriteLine("error: " + Describe(e));
             }
             if (Engine.QuitRequested)
             {
@@ -66,6 +65,21 @@ namespace Player
                 return false;
             }
             return true;
+        }
+
+        /// <summary>A command's own mistakes plainly; an exception of the game with where it was thrown.</summary>
+        static string Describe(Exception e)
+        {
+            if (e is CommandException) return e.Message;
+            string at = e.StackTrace?.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.Contains(":line"));
+            if (at == null || at.Contains(" Player.Commands."))
+                return e is IndexOutOfRangeException ? "missing argument; " + Help : e.Message;
+            return e.GetType().Name + ": " + e.Message + (at == null ? "" : " (" + at + ")");
+        }
+
+        class CommandException : Exception
+        {
+            public CommandException(string message) : base(message) { }
         }
 
         static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
@@ -77,7 +91,7 @@ namespace Player
         /// </summary>
         static void Click(string path, string method, string arg, TextWriter output)
         {
-            var go = Resolve(path) ?? throw new ArgumentException("no shown object at " + path);
+            var go = Resolve(path) ?? throw new CommandException("no shown object at " + path);
             var button = go.GetComponent<Button>();
             if (button != null && (!button.enabled || !button.interactable))
             {
@@ -96,7 +110,7 @@ namespace Player
                     m.Invoke(c, ps.Length == 0 ? new object[0] : new[] { Arg(ps[0], arg, c) });
                     return;
                 }
-            throw new ArgumentException("no component with a public method " + method + (arg == null ? "()" : "(1 argument)") + " at " + path + " or above");
+            throw new CommandException("no component with a public method " + method + (arg == null ? "()" : "(1 argument)") + " at " + path + " or above");
         }
 
         static object Arg(ParameterInfo p, string arg, Component at)
@@ -108,8 +122,8 @@ namespace Player
             if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
             {
                 var go = Resolve(arg) ?? Named(at.transform.root, arg)
-                    ?? throw new ArgumentException("no object " + arg + " (a path, or a name under " + at.transform.root.name + ")");
-                return t == typeof(GameObject) ? go : (object)go.GetComponent(t) ?? throw new ArgumentException("no " + t.Name + " at " + arg);
+                    ?? throw new CommandException("no object " + arg + " (a path, or a name under " + at.transform.root.name + ")");
+                return t == typeof(GameObject) ? go : (object)go.GetComponent(t) ?? throw new CommandException("no " + t.Name + " at " + arg);
             }
             return Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
         }
@@ -148,13 +162,14 @@ namespace Player
         /// <summary>
         /// Prints the active objects under ROOT, one a line, indented by depth: the name (NAME[k]
         /// when siblings share it), the game scripts on it, its text, "(disabled)" for a disabled
-        /// button, "(faded out)" for a CanvasGroup at alpha 0, the world position of an object outside the UI (the local one of a UI body); a "value", "length" or "propType"
-        /// field of a script is shown as =N. The plain body parts of a snake preview (Skin, NiuDanSkin) are left out
-        /// unless "all" is asked.
+        /// button, "(faded out)" for a CanvasGroup at alpha 0, the world position of an object
+        /// outside the UI (the local one of a UI body), and a script's "value", "length" or
+        /// "propType" as =N. The plain picture parts of a skin preview, a box, a ball and a prop
+        /// are left out unless "all" is asked.
         /// </summary>
         static void Screen(string root, bool all, TextWriter output)
         {
-            var go = GameObject.Find(root) ?? throw new ArgumentException("no shown object " + root);
+            var go = Resolve(root) ?? GameObject.Find(root) ?? throw new CommandException("no shown object " + root);
             var lines = new List<string>();
             Print(go.transform, go.name, 0, all, lines);
             foreach (var l in lines) output.WriteLine(l);
@@ -186,8 +201,7 @@ namespace Player
                 var same = children.Where(x => x.name == c.name).ToList();
                 Print(c, same.Count > 1 ? c.name + "[" + same.IndexOf(c) + "]" : c.name, depth + 1, all, lines);
             }
-            if (!all && lines.Count == at + 1 && scripts.Count == 0 && button == null && !hasText && t.parent != null && t.parent.GetComponent<NiuDanSkin>() != null
-                && (t.name.StartsWith("Body") || t.name == "nameBg"))
+            if (!all && lines.Count == at + 1 && scripts.Count == 0 && button == null && !hasText && Regex.IsMatch(t.name, "^(Body[0-9]|nameBg|boxImage|showGO|ballImage|propImage)$"))
                 lines.RemoveAt(at);
         }
     }

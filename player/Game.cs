@@ -35,8 +35,8 @@ namespace Player
                 Engine.RegisterPrefab("Scenes/" + name, () => View(name));
             }
             Engine.RegisterPrefab("TJSDK", BuildSdk);
-            Engine.RegisterPrefab("Ball2", () => Body<Ball2>("Ball2", 12, false, "ballImage"));
-            Engine.RegisterPrefab("TempBall", () => Body<TempBall>("TempBall", 12, true, null));
+            Engine.RegisterPrefab("Ball2", () => Body<Ball2>("Ball2", false));
+            Engine.RegisterPrefab("TempBall", () => Body<TempBall>("TempBall", true));
             Engine.RegisterPrefab("Box2", () =>
             {
                 var go = Node("Box2", null);
@@ -160,18 +160,18 @@ namespace Player
         static void BallMode(GameObject go)
         {
             Add<GameView2>(go);
-            void Wall(string name, float x, float y, float w, float h, bool trigger)
+            GameObject Wall(string name, float x, float y, float w, float h, bool trigger)
             {
                 var c = Node(name, go.transform).AddComponent<BoxCollider2D>();
                 c.transform.localPosition = new Vector3(x, y, 0);
                 c.size = new Vector2(w, h);
                 c.isTrigger = trigger;
+                return c.gameObject;
             }
             Wall("WallLeft", -410, 0, 100, 1400, false);
             Wall("WallRight", 410, 0, 100, 1400, false);
             Wall("WallTop", 0, 570, 720, 100, false);
-            Wall("Bottom", 0, -700, 720, 600, true);
-            var message = go.transform.Find("Bottom").gameObject.AddComponent<ColliderMessage>();
+            var message = Wall("Bottom", 0, -700, 720, 600, true).AddComponent<ColliderMessage>();
             message.target = go.GetComponent<GameView2>();
             message.methodName = "OnBallBottomTrigger";
             Add<global::GameView>(Node("GameView", go.transform));
@@ -186,21 +186,21 @@ namespace Player
             return Add<Skin>(go);
         }
 
-        /// <summary>A ball of the ball mode: a dynamic circle without gravity (a trigger for temp balls, which fall).</summary>
-        static GameObject Body<T>(string name, float radius, bool temp, string image) where T : Component
+        /// <summary>A ball of the ball mode: a dynamic circle of radius 12 without gravity (a trigger for temp balls, which fall).</summary>
+        static GameObject Body<T>(string name, bool temp) where T : Component
         {
             var go = Node(name, null);
             var rb = go.AddComponent<Rigidbody2D>();
             rb.gravityScale = temp ? 1 : 0;
             var col = go.AddComponent<CircleCollider2D>();
-            col.radius = radius;
+            col.radius = 12;
             col.isTrigger = temp;
             if (temp) go.AddComponent<Image>();
             Add<T>(go);
             return go;
         }
 
-        /// <summary>A snake-run object in world units: a sprite, and its number.</summary>
+        /// <summary>A snake-run object in world units (a block or a pick-up): a sprite; its number is a field.</summary>
         static GameObject World<T>(string name) where T : Component
         {
             var go = new GameObject(name);
