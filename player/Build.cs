@@ -34,7 +34,8 @@ namespace Player
                 "adRewardCornerImage2>adRewardGO2 adRewardCornerImage3>adRewardGO3",
             "NewPlayControl", "courseText1>Course1 hand>Course1 courseText2>Course2",
             "PromitView", "ToastText>ToastObj HintText>HintObj YesBtnText>HintObj NoBtnText>HintObj freeCoin>dicfeCoin2",
-            "EndView2", "reviveText>reviveBtn");
+            "EndView2", "reviveText>reviveBtn",
+            "GameView2", "propContent>boxContent");
 
         // Made inactive, as the scripts expect them at first.
         static readonly HashSet<string> Off = new HashSet<string>(Split(
