@@ -234,9 +234,8 @@ public class NiuDanManager : MonoBehaviour
         int num = UnityEngine.Random.Range(getCoinMin, getCoinMax + 1);
         bool hasGetSKin = PlayerPrefs.GetInt(getSkinKey, 0) == 1;
         int getCoinTimes = PlayerPrefs.GetInt(getCoinTimesKey, 0);
-        // && binds tighter than ||, so the forced case after 5 coin draws does not check skin >=
-        // 0.
-        if (!hasGetSKin && (UnityEngine.Random.Range(0, 1f) <= 0.1f && skin >= 0 || getCoinTimes >= 5))
+        // A skin, chanced or forced after 5 coin draws, is given only while one is left (skin >= 0).
+        if (!hasGetSKin && skin >= 0 && (UnityEngine.Random.Range(0, 1f) <= 0.1f || getCoinTimes >= 5))
         {
             PlayerPrefs.SetInt(getSkinKey, 1);
             PlayerPrefs.SetInt(getCoinTimesKey, 0);
