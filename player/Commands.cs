@@ -85,7 +85,7 @@ namespace Player
         static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
         /// <summary>
-        /// Invokes METHOD (public, static ones too) on the first component, at the object or above
+        /// Invokes the public METHOD on the first component, at the object or above
         /// it, that has it (game scripts first), as a wired button would; a disabled button ignores
         /// the click.
         /// </summary>
@@ -101,7 +101,7 @@ namespace Player
             for (var t = go.transform; t != null; t = t.parent)
                 foreach (var c in t.GetComponents<Component>().OrderBy(c => IsGame(c) ? 0 : 1))
                 {
-                    var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+                    var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                         .Where(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1)
                             || x.Name == method && arg == null && x.GetParameters().Length == 1 && x.GetParameters()[0].HasDefaultValue)
                         .FirstOrDefault();
