@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine assets and scene components: Resources, TextAsset, Texture2D, Sprite, Audio, Camera, Animation, ParticleSystem, Canvas, CanvasGroup.
+// Stand-in for the Unity engine assets and scene components: Resources, TextAsset, Texture2D, Sprite, Audio, Camera, Animation, ParticleSystem, CanvasGroup.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,7 +32,7 @@ namespace UnityEngine
             if (type == typeof(Sprite) && (f = Find(path, ImageExt)) != null) return new Sprite(new Texture2D(File.ReadAllBytes(f)));
             if ((type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Object)) && (f = Find(path, ImageExt)) != null) return new Texture2D(File.ReadAllBytes(f));
             if ((type == typeof(TextAsset) || type == typeof(Object)) && (f = Find(path, TextExt)) != null) return new TextAsset(File.ReadAllBytes(f));
-            if ((type == typeof(AudioClip) || type == typeof(Object)) && (f = Find(path, AudioExt)) != null) return new AudioClip { length = 1 };
+            if ((type == typeof(AudioClip) || type == typeof(Object)) && (f = Find(path, AudioExt)) != null) return new AudioClip();
             return null;
         }
 
@@ -56,42 +56,25 @@ namespace UnityEngine
                     if (string.Equals(Path.GetFileName(file), parts[parts.Length - 1] + e, StringComparison.OrdinalIgnoreCase)) return file;
             return null;
         }
-
-        public static T[] LoadAll<T>(string path) where T : Object { var o = Load<T>(path); return o != null ? new[] { o } : new T[0]; }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
-
-    public class AsyncOperation : YieldInstruction { public bool isDone => true; public float progress => 1; }
 
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes) { data = bytes; }
         public string text { get { var s = Encoding.UTF8.GetString(data); return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s; } }
-        public byte[] bytes => data;
         public override string ToString() => text;
     }
-
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
 
     public class Texture2D : Texture
     {
         byte[] data;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         internal Texture2D(byte[] file) { LoadImage(file); }
         public bool LoadImage(byte[] file)
         {
@@ -101,12 +84,6 @@ namespace UnityEngine
         }
         public byte[] EncodeToPNG() => data ?? new byte[0];
         public byte[] EncodeToJPG() => data ?? new byte[0];
-        public byte[] EncodeToJPG(int quality) => EncodeToJPG();
-        public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void ReadPixels(Rect source, int destX, int destY) { }
-        public void SetPixel(int x, int y, Color color) { }
-        public Color GetPixel(int x, int y) => Color.white;
 
         // pixel size from a PNG (IHDR) or JPEG (SOFn) header
         internal static bool ImageSize(byte[] b, out int w, out int h)
@@ -143,54 +120,25 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        internal Sprite(Texture2D tex) : this(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100) { }
-        Sprite(Texture2D tex, Rect rect, Vector2 pivot, float ppu) { texture = tex; this.rect = rect; this.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height); pixelsPerUnit = ppu; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite(texture, rect, pivot, 100);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => new Sprite(texture, rect, pivot, pixelsPerUnit);
-        public Texture2D texture { get; }
+        internal Sprite(Texture2D tex) { rect = new Rect(0, 0, tex.width, tex.height); }
         public Rect rect { get; }
-        public Rect textureRect => rect;
-        public Vector2 pivot { get; }
-        public float pixelsPerUnit { get; }
-        public Vector4 border => Vector4.zero;
     }
 
     public sealed class AudioClip : Object
     {
-        public float length { get; internal set; }
-        public int samples => (int)(length * frequency);
-        public int channels { get; private set; } = 1;
-        public int frequency { get; private set; } = 44100;
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, channels = channels, frequency = frequency, length = frequency > 0 ? (float)lengthSamples / frequency : 0 };
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) => new AudioClip { name = name };
     }
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1, pitch = 1;
-        public bool loop, mute, playOnAwake = true;
-        public bool isPlaying { get; private set; }
         static void Say(AudioClip c) { if (c != null) Engine.LogOutput?.Invoke("[audio] " + c.name); }
-        public void Play() { Say(clip); isPlaying = clip != null; }
-        public void Play(ulong delay) => Play();
-        public void PlayDelayed(float delay) => Play();
-        public void PlayOneShot(AudioClip clip) => Say(clip);
         public void PlayOneShot(AudioClip clip, float volumeScale) => Say(clip);
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void UnPause() { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => Say(clip);
     }
-
-    public static class AudioListener { public static float volume { get; set; } = 1; public static bool pause { get; set; } }
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5, fieldOfView = 60, depth, nearClipPlane = 0.3f, farClipPlane = 1000;
+        public float orthographicSize = 5;
         public bool orthographic = true;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0);
-        public int cullingMask = -1;
         public static Camera main
         {
             get
@@ -200,64 +148,19 @@ namespace UnityEngine
             }
         }
         public float aspect => (float)Screen.width / Screen.height;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
             var c = transform.position;
             float hh = orthographicSize, hw = hh * aspect;
             return new Vector3(c.x + (p.x / Screen.width * 2 - 1) * hw, c.y + (p.y / Screen.height * 2 - 1) * hh, c.z + p.z);
         }
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            var c = transform.position;
-            float hh = orthographicSize, hw = hh * aspect;
-            return new Vector3(((w.x - c.x) / hw + 1) / 2 * Screen.width, ((w.y - c.y) / hh + 1) / 2 * Screen.height, w.z - c.z);
-        }
-        public Vector3 ViewportToWorldPoint(Vector3 v) => ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z));
-        public Vector3 WorldToViewportPoint(Vector3 w) { var s = WorldToScreenPoint(w); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
-        public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
     }
 
-    public sealed class AnimationClip : Object { public float length; public bool legacy = true; }
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public class Animation : Behaviour, System.Collections.IEnumerable
+    public class Animation : Behaviour
     {
-        public AnimationClip clip;
-        public bool playAutomatically = true;
-        string playing;
-        public bool isPlaying => playing != null;
-        public bool Play() { playing = clip != null ? clip.name : name; return true; }
-        public bool Play(string animation) { playing = animation; return true; }
-        public bool Play(PlayMode mode) => Play();
-        public bool Play(string animation, PlayMode mode) => Play(animation);
-        public void CrossFade(string animation) => Play(animation);
-        public bool IsPlaying(string name) => playing == name;
-        public void Stop() { playing = null; }
-        public void Stop(string name) { if (playing == name) playing = null; }
-        public void AddClip(AnimationClip clip, string newName) { }
-        public System.Collections.IEnumerator GetEnumerator() { yield break; }
+        public bool Play() => true;
     }
 
-    public class Animator : Behaviour
-    {
-        public float speed = 1;
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public string currentState { get; private set; }
-        public void Play(string stateName) { currentState = stateName; }
-        public void Play(string stateName, int layer) => Play(stateName);
-        public void Play(string stateName, int layer, float normalizedTime) => Play(stateName);
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
-    }
-
-    public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
     public class ParticleSystem : Component
     {
         public struct MinMaxGradient
@@ -266,88 +169,26 @@ namespace UnityEngine
             public MinMaxGradient(Color color) { this.color = color; }
             public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
         }
-        public struct MinMaxCurve
-        {
-            public float constant;
-            public MinMaxCurve(float constant) { this.constant = constant; }
-            public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
-        }
         public struct MainModule
         {
             readonly ParticleSystem ps;
             internal MainModule(ParticleSystem ps) { this.ps = ps; }
             public MinMaxGradient startColor { get { return ps.color; } set { ps.color = value; } }
-            public MinMaxCurve startSize { get { return ps.size; } set { ps.size = value; } }
-            public MinMaxCurve startLifetime { get { return ps.lifetime; } set { ps.lifetime = value; } }
-            public MinMaxCurve startSpeed { get { return ps.speed; } set { ps.speed = value; } }
-            public float simulationSpeed { get { return ps.playbackSpeed; } set { ps.playbackSpeed = value; } }
-            public float duration { get { return ps.duration; } set { ps.duration = value; } }
-            public bool loop { get { return ps.loop; } set { ps.loop = value; } }
-            public bool playOnAwake { get { return ps.playOnAwake; } set { ps.playOnAwake = value; } }
         }
         MinMaxGradient color = new MinMaxGradient(Color.white);
-        MinMaxCurve size = 1, lifetime = 5, speed = 5;
-        float duration = 5;
-        bool loop = true, playOnAwake = true, stopped;
         public float playbackSpeed = 1;
         public MainModule main => new MainModule(this);
         public Color startColor { get { return color.color; } set { color.color = value; } }
-        public float startSize { get { return size.constant; } set { size.constant = value; } }
-        public bool isPlaying => playOnAwake ? !stopped : false;
-        public bool isStopped => !isPlaying;
-        public void Play() { stopped = false; playOnAwake = true; }
-        public void Play(bool withChildren) => Play();
-        public void Stop() { stopped = true; }
-        public void Stop(bool withChildren) => Stop();
-        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior) => Stop();
-        public void Pause() { stopped = true; }
-        public void Clear() { }
-        public void Clear(bool withChildren) { }
-        public void Emit(int count) { }
-        public void Simulate(float t) { }
-    }
-
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-    public class Canvas : Behaviour
-    {
-        public RenderMode renderMode;
-        public Camera worldCamera;
-        public int sortingOrder;
-        public bool overrideSorting, pixelPerfect;
-        public float scaleFactor = 1, planeDistance = 100;
-        public string sortingLayerName = "Default";
-        public static void ForceUpdateCanvases() { }
     }
 
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool blocksRaycasts = true, interactable = true, ignoreParentGroups;
+        public bool blocksRaycasts = true;
     }
 
-    public class Material : Object
-    {
-        public Color color = Color.white;
-        public Texture mainTexture;
-        public Material() { }
-        public Material(Material source) { color = source.color; mainTexture = source.mainTexture; }
-    }
-
-    public class Renderer : Component
-    {
-        public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public Material material = new Material();
-        public Material sharedMaterial { get { return material; } set { material = value; } }
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
-    }
-
-    public class SpriteRenderer : Renderer
+    public class SpriteRenderer : Component
     {
         public Sprite sprite;
-        public Color color = Color.white;
-        public bool flipX, flipY;
-        public Vector2 size = Vector2.one;
     }
 }

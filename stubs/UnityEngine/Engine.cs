@@ -19,7 +19,6 @@ namespace UnityEngine
         public static bool QuitRequested;
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static readonly List<string> sceneOrder = new List<string>();
         static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, GameObject> builtPrefabs = new Dictionary<string, GameObject>(StringComparer.OrdinalIgnoreCase);
 
@@ -32,12 +31,11 @@ namespace UnityEngine
         static bool assetMode, inFrame;
         static string pendingScene;
         internal static string activeScene = "";
-        internal static int activeSceneIndex = -1;
         static double fixedAccumulator;
         const float FrameTime = 1f / 60f;
 
         // ---------------- control API ----------------
-        public static void RegisterScene(string name, Action build) { if (!scenes.ContainsKey(name)) sceneOrder.Add(name); scenes[name] = build; }
+        public static void RegisterScene(string name, Action build) { scenes[name] = build; }
         public static void RegisterPrefab(string path, Func<GameObject> build) { prefabs[path] = build; builtPrefabs.Remove(path); }
 
         public static void Reset(string persistentDataPath)
@@ -45,7 +43,7 @@ namespace UnityEngine
             foreach (var g in objects) Kill(g);
             foreach (var g in builtPrefabs.Values) if (!ReferenceEquals(g, null)) KillTree(g);
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear(); messages.Clear(); builtPrefabs.Clear();
-            collecting = null; assetMode = false; pendingScene = null; activeScene = ""; activeSceneIndex = -1; fixedAccumulator = 0;
+            collecting = null; assetMode = false; pendingScene = null; activeScene = ""; fixedAccumulator = 0;
             Resources.ClearCache();
             Time.ResetClock();
             Input.ResetState();
@@ -71,13 +69,13 @@ namespace UnityEngine
         public static void ApplicationPause(bool paused) { foreach (var mb in Alive()) if (mb.awoken && mb.go.activeInHierarchy) Send(mb, "OnApplicationPause", paused); }
         public static void ApplicationQuit() { foreach (var mb in Alive()) if (mb.awoken) Send(mb, "OnApplicationQuit"); }
 
-        public static void PointerDown(float x01, float y01) { Input.Pointer(x01, y01, true, false); Pointer(true); }
-        public static void PointerMove(float x01, float y01) { Input.Pointer(x01, y01, Input.held, false); }
-        public static void PointerUp(float x01, float y01) { Input.Pointer(x01, y01, false, true); Pointer(false); }
+        public static void PointerDown(float x01, float y01) { Input.Pointer(x01, y01, true); Pointer(true); }
+        public static void PointerMove(float x01, float y01) { Input.Pointer(x01, y01, Input.held); }
+        public static void PointerUp(float x01, float y01) { Input.Pointer(x01, y01, false); Pointer(false); }
         public static void KeyDown(KeyCode key) => Input.keysPending.Add(key);
         static void Pointer(bool down)
         {
-            var data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, pressPosition = Input.pressPosition };
+            var data = new PointerEventData();
             foreach (var mb in Alive())
             {
                 if (!mb.enabledSent || mb.destroyed) continue;
@@ -440,7 +438,6 @@ namespace UnityEngine
             if (inFrame) pendingScene = name;
             else DoLoadScene(name);
         }
-        internal static string SceneName(int index) => index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : "#" + index;
 
         static void DoLoadScene(string name)
         {
@@ -451,8 +448,6 @@ namespace UnityEngine
             }
             foreach (var g in LiveObjects()) if (g.transform.parentT == null && !g.keep) DestroyNow(g);
             activeScene = name;
-            activeSceneIndex = sceneOrder.IndexOf(name);
-            Time.levelLoadTime = Time.timeD;
             var list = new List<Component>();
             var saved = collecting;
             collecting = list;
@@ -470,7 +465,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = mb, root = routine, methodName = name };
+            var c = new Coroutine { owner = mb, methodName = name };
             c.stack.Push(routine);
             coroutines.Add(c);
             Advance(c);
@@ -494,7 +489,7 @@ namespace UnityEngine
                     continue;
                 }
                 var y = top.Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { c.stack.Push(nested); continue; }
+                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 c.wait = y;
                 if (y is WaitForSeconds w) c.waitUntil = Time.timeD + w.seconds;
                 return;
@@ -524,7 +519,6 @@ namespace UnityEngine
         {
             foreach (var c in coroutines) if (c.owner == (object)mb && !c.done && which(c)) c.done = true;
         }
-        internal static bool HasCoroutine(MonoBehaviour mb, string name) => coroutines.Exists(c => c.owner == (object)mb && !c.done && c.methodName == name);
 
         static void StepCoroutines()
         {
@@ -609,21 +603,16 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool isLoaded => !string.IsNullOrEmpty(name);
-        public bool IsValid() => isLoaded;
     }
     public static class SceneManager
     {
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static Scene GetActiveScene() => new Scene { name = Engine.activeScene, buildIndex = Engine.activeSceneIndex };
+        public static Scene GetActiveScene() => new Scene { name = Engine.activeScene };
         public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.LoadScene(sceneName);
-        public static void LoadScene(int sceneBuildIndex) => Engine.LoadScene(Engine.SceneName(sceneBuildIndex));
         internal static void RaiseLoaded() => sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
     }
 }

@@ -4,85 +4,45 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    public enum ForceMode2D { Force, Impulse }
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
-    public enum CollisionDetectionMode2D { Discrete, Continuous }
-    public enum RigidbodyInterpolation2D { None, Interpolate, Extrapolate }
-
-    public class PhysicsMaterial2D : Object { public float bounciness, friction = 0.4f; }
+    public enum RigidbodyType2D { Dynamic, Static }
+    public enum ForceMode2D { Force }
+    public enum RigidbodyConstraints2D { FreezePositionX = 1, FreezePositionY = 2 }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity, gravityScale = 1, mass = 1, drag, angularDrag = 0.05f;
+        public float gravityScale = 1, mass = 1, drag;
         public RigidbodyType2D bodyType;
-        public bool simulated = true, freezeRotation, useFullKinematicContacts;
+        public bool simulated = true;
         public RigidbodyConstraints2D constraints;
-        public CollisionDetectionMode2D collisionDetectionMode;
-        public RigidbodyInterpolation2D interpolation;
-        public PhysicsMaterial2D sharedMaterial;
-        public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
-        public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
-        public float rotation { get { return transform.eulerAngles.z; } set { transform.rotation = Quaternion.Euler(0, 0, value); } }
         public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
         public void AddForce(Vector2 force, ForceMode2D mode) { if (mass > 0) velocity += force / mass; }
-        public void AddTorque(float torque) { }
-        public void MovePosition(Vector2 p) => position = p;
-        public void MoveRotation(float angle) => rotation = angle;
-        public void Sleep() { }
-        public void WakeUp() { }
-        public bool IsSleeping() => false;
-        public bool IsAwake() => true;
     }
 
     public abstract class Collider2D : Behaviour
     {
-        public bool isTrigger, usedByEffector;
+        public bool isTrigger;
         public Vector2 offset;
-        public PhysicsMaterial2D sharedMaterial;
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
-        public bool IsTouching(Collider2D other) => Physics2D.Overlap(Physics2D.ShapeOf(this), Physics2D.ShapeOf(other), 0, out _, out _);
-        public bool OverlapPoint(Vector2 point) => Physics2D.Overlap(Physics2D.ShapeOf(this), new Physics2D.Shape { c = point }, 0, out _, out _);
     }
-    public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; public float edgeRadius; public bool autoTiling; }
+    public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; public float edgeRadius; }
     public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
-
-    public struct ContactPoint2D
-    {
-        public Vector2 point, normal, relativeVelocity;
-        public float separation;
-        public Collider2D collider, otherCollider;
-        public Rigidbody2D rigidbody, otherRigidbody;
-    }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public Rigidbody2D rigidbody { get; internal set; }
-        public Rigidbody2D otherRigidbody { get; internal set; }
-        public Vector2 relativeVelocity { get; internal set; }
-        public bool enabled => true;
-        public ContactPoint2D[] contacts { get; internal set; }
-        public int contactCount => contacts.Length;
-        public ContactPoint2D GetContact(int index) => contacts[index];
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-        public Transform transform => gameObject.transform;
     }
 
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0, -9.81f);
-        public static bool queriesHitTriggers = true, autoSimulation = true;
         const float Skin = 0.005f;
         static HashSet<(int, int)> triggers = new HashSet<(int, int)>(), contacts = new HashSet<(int, int)>();
         static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
         internal static void ResetState() { triggers.Clear(); contacts.Clear(); ignored.Clear(); }
         static (int, int) Key(Collider2D a, Collider2D b) => a.instanceId < b.instanceId ? (a.instanceId, b.instanceId) : (b.instanceId, a.instanceId);
-
-        public static void IgnoreCollision(Collider2D a, Collider2D b) => IgnoreCollision(a, b, true);
-        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore) { if (ignore) ignored.Add(Key(a, b)); else ignored.Remove(Key(a, b)); }
 
         internal struct Shape
         {
@@ -155,7 +115,7 @@ namespace UnityEngine
         static float Limit(float tol) => tol == 0 ? 1e-6f : -tol;
         static float MinExtent(Shape s) => s.box ? Math.Min(s.half.x, s.half.y) : s.r;
 
-        struct Hit { public Collider2D a, b; public Rigidbody2D body, other; public Vector2 n, point, rel; }
+        struct Hit { public Collider2D a, b; public Rigidbody2D body, other; }
 
         internal static void Simulate(float dt)
         {
@@ -227,11 +187,10 @@ namespace UnityEngine
                             delta += n * depth;
                             sa.c += n * depth;
                             float vn = Vector2.Dot(rb.velocity, n);
-                            var before = rb.velocity;
                             if (vn < 0) rb.velocity -= 2 * vn * n;
                             touching.Add(key);
                             if (!contacts.Contains(key) && !hits.Exists(h => Key(h.a, h.b).Equals(key)))
-                                hits.Add(new Hit { a = a, b = b, body = rb, other = ob, n = n, point = sa.c - n * (sa.box ? 0 : sa.r), rel = before - (ob != null ? ob.velocity : Vector2.zero) });
+                                hits.Add(new Hit { a = a, b = b, body = rb, other = ob });
                         }
                     }
                 }
@@ -251,10 +210,8 @@ namespace UnityEngine
             foreach (var h in hits)
             {
                 var ob = h.other;
-                var cp = new ContactPoint2D { point = h.point, normal = h.n, collider = h.b, otherCollider = h.a, rigidbody = ob, otherRigidbody = h.body, relativeVelocity = h.rel };
-                Deliver(h.a, h.body, "OnCollisionEnter2D", new Collision2D { collider = h.b, otherCollider = h.a, rigidbody = ob, otherRigidbody = h.body, relativeVelocity = h.rel, contacts = new[] { cp } });
-                var cp2 = cp; cp2.normal = -h.n; cp2.collider = h.a; cp2.otherCollider = h.b; cp2.rigidbody = h.body; cp2.otherRigidbody = ob;
-                Deliver(h.b, ob, "OnCollisionEnter2D", new Collision2D { collider = h.a, otherCollider = h.b, rigidbody = h.body, otherRigidbody = ob, relativeVelocity = -h.rel, contacts = new[] { cp2 } });
+                Deliver(h.a, h.body, "OnCollisionEnter2D", new Collision2D { collider = h.b, rigidbody = ob });
+                Deliver(h.b, ob, "OnCollisionEnter2D", new Collision2D { collider = h.a, rigidbody = h.body });
             }
             foreach (var (a, b) in entered)
             {
@@ -275,17 +232,6 @@ namespace UnityEngine
             if (g.destroyed || !g.activeInHierarchy) return;
             foreach (var c in g.comps.ToArray())
                 if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Engine.Send(mb, message, arg);   // disabled behaviours get them too, as in Unity
-        }
-
-        public static Collider2D OverlapPoint(Vector2 point) => OverlapCircle(point, 0);
-        public static Collider2D OverlapCircle(Vector2 point, float radius) { var a = OverlapCircleAll(point, radius); return a.Length > 0 ? a[0] : null; }
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius)
-        {
-            var probe = new Shape { c = point, r = radius };
-            var r = new List<Collider2D>();
-            foreach (Collider2D c in Engine.FindAll(typeof(Collider2D), false))
-                if (c.enabled && (queriesHitTriggers || !c.isTrigger) && Overlap(probe, ShapeOf(c), 1e-6f, out _, out _)) r.Add(c);
-            return r.ToArray();
         }
     }
 }
