@@ -372,7 +372,7 @@ namespace Tests
         [Fact]
         public void Job10_RemoveAdsPaidStopsAdsAndRestoreBringsItBack()
         {
-            const string noads = "600085.com.snakedash.casual.tomato.noads.299";
+            string noads = TJIAP.GetPID(TJIAP.PurchaseType.移除广告);
             Boot();
             com.tj.sdk.TJGooglePurchase.PayForTests = true;
             Mark();

@@ -274,7 +274,7 @@ namespace Tests
             TJIAP.Purchase(TJIAP.PurchaseType._500金币, cbi);
             Run("frames 1");
             Assert.Equal(paid ? new[] { "paid", "logged True" } : new[] { "failed" }, order);
-            Assert.Equal(paid, Logged("[appsflyer] purchase 600085.com.snakedash.casual.tomato.coins500.199 1.99"));
+            Assert.Equal(paid, Logged("[appsflyer] purchase " + TJIAP.GetPID(TJIAP.PurchaseType._500金币) + " 1.99"));
 
             // Coins are consumed: a restore brings back only the remove-ads purchase.
             var restore = new CallBackInfo();
