@@ -153,7 +153,7 @@ namespace SnakeBalls
             else
             {
                 eatTimer = 0;
-                Advance(gap);
+                Advance(gap, blocks);
             }
             MoveBody();
         }
@@ -214,7 +214,11 @@ namespace SnakeBalls
             }
         }
 
-        void Advance(float step)
+        /// <summary>
+        /// Moves the rows down by step; blocks holds this frame's blocks (a new row spawns above,
+        /// out of reach of the removal below).
+        /// </summary>
+        void Advance(float step, Block[] blocks)
         {
             blockRoot.position += Vector3.down * step;
             travelled += step;
@@ -237,7 +241,7 @@ namespace SnakeBalls
                     Destroy(p.gameObject);
                 }
             }
-            foreach (Block b in blockRoot.GetComponentsInChildren<Block>())
+            foreach (Block b in blocks)
             {
                 if (b.transform.position.y < RemoveY)
                 {
