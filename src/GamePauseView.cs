@@ -56,6 +56,7 @@ public class GamePauseView : MonoBehaviour
 	{
 		UISceneManager.Instance.HideScene(false);
 		// The saved run stays on disk here.
+		PKListener.State = GameState.OnStart;
 		UISceneManager.Instance.SwitchScene(UISceneManager.SceneName.StartView, true);
 	}
 }

@@ -332,6 +332,7 @@ namespace Tests
             Run("frames 30");
             Assert.False(On(Shop));
             Assert.True(On(End + "/endPanel"));
+            Assert.Equal(GameState.OnEnd, PKListener.State);
         }
 
         [Fact]
@@ -479,13 +480,25 @@ namespace Tests
         [Fact]
         public void Job15_BackKeyQuitsFromTheMenuAndReloadsFromTheEndScreen()
         {
-            Boot();
+            Boot(1, ("BestScore", 150));
             RunSnakeToEnd();
             Run("key escape", "frames 2");
             Assert.True(On(Start));
             Assert.False(On(End));
             Assert.Equal(GameState.OnStart, PKListener.State);
             Assert.False(Engine.QuitRequested);
+
+            // Ball mode -> pause -> Main Menu -> shop -> back: the start menu again, where back quits.
+            Click(Start + "/ballStartBtn", "StartBallButtonClick");
+            Run("frames 2");
+            Click(Hud, "Pause");
+            Click(Hud + "/pausePanel", "MainMenu");
+            Run("frames 30");
+            Click(Start + "/shopBtn", "ShopButtonClick");
+            Run("frames 30");
+            Click(Shop, "BackButtonClick");
+            Run("frames 30");
+            Assert.True(On(Start) && !On(Shop));
             Assert.Contains("the game quit", Run("key escape"));
         }
 

@@ -147,6 +147,9 @@ namespace SnakeBalls
                 additionParams.Add("D", 3);
                 TJNormetiaAnalysis.Log("T0G", additionParams);
             }
+            // Gone back to the start menu: its state again, once the line above has been logged.
+            if (PKListener.State == GameState.OnStore)
+                PKListener.State = GameState.OnStart;
         }
 
         private void CoinChange()
@@ -165,6 +168,7 @@ namespace SnakeBalls
             }
             else if (PKListener.State == GameState.OnStoreSecond)
             {
+                PKListener.State = GameState.OnEnd;
                 UISceneManager.Instance.HideScene(true);
             }
         }
