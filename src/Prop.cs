@@ -5,7 +5,8 @@ using UnityEngine.UI;
 /// <summary>
 /// A prop in a row of the ball mode. A ball entering its trigger counts a hit and runs its action.
 /// Ball and Coin are used up at once; the others stay until AddLineBox fades them. Each prop adds
-/// itself to GameView2.Instance.props in Awake and removes itself in OnDestroy.
+/// itself to GameView2.Instance.props in Awake and leaves it when it fades, so a saved run no
+/// longer has it.
 /// </summary>
 public class Prop : RowItem
 {
@@ -64,11 +65,6 @@ public class Prop : RowItem
         GameView2.Instance.props.Add(this);
     }
 
-    void OnDestroy()
-    {
-        GameView2.Instance.props.Remove(this);
-    }
-
     void OnTriggerEnter2D(Collider2D other)
     {
         Ball2 ball = other.GetComponent<Ball2>();
@@ -83,7 +79,6 @@ public class Prop : RowItem
             case PropType.Ball:
             case PropType.Coin:
                 GameView2.Instance.OnPropTrigger(propType, transform.localPosition);
-                GameView2.Instance.props.Remove(this);
                 FadeOut();
                 break;
             case PropType.ClearRow:
@@ -105,8 +100,8 @@ public class Prop : RowItem
     }
 
     /// <summary>
-    /// Stops the prop at once and removes it after a short fade. It does not touch the props
-    /// list, which AddLineBox is walking when it calls this.
+    /// Stops the prop at once, takes it out of the props list and removes it after a short fade.
+    /// The list is replaced, not changed: AddLineBox is walking the old one when it calls this.
     /// </summary>
     public void FadeOut()
     {
@@ -115,6 +110,7 @@ public class Prop : RowItem
             return;
         }
         enabled = false;
+        GameView2.Instance.props = GameView2.Instance.props.FindAll(p => p != this);
         GetComponent<CircleCollider2D>().enabled = false;
         var cg = gameObject.AddComponent<CanvasGroup>();
         cg.DOFade(0, 0.5f).OnComplete(() => Destroy(gameObject));

@@ -287,7 +287,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Prop_HitsAddABallAtTurnEndACoinAndClearTheirRow()
+        public void Prop_HitsAddABallAtTurnEndACoinAndClearTheirRowAndAreNotSaved()
         {
             StartBallMode();
             Shoot(0.4167f, 0.567f);
@@ -302,6 +302,11 @@ namespace Tests
             Assert.Equal(2, v.balls.Count);
             Assert.Equal(1, PrefData.GetCoins());
             Assert.DoesNotContain(v.props, p => p.propType == Prop.PropType.Ball && p.Y == 1);
+
+            Boot();
+            Click(Start + "/ballStartBtn", "StartBallButtonClick");
+            Run("frames 2");
+            Assert.DoesNotContain(GameView2.Instance.props, p => p.propType == Prop.PropType.ClearRow && p.Y == 1);
         }
 
         [Fact]
