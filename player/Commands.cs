@@ -15,7 +15,7 @@ namespace Player
 {
     public static class Commands
     {
-        public const string Help = "commands: frames N | wait SECONDS | click PATH METHOD [ARG] | press X Y | move X Y | release X Y | " +
+        public const string Help = "commands: frames N | wait SECONDS | click PATH METHOD [ARG] | click DROPDOWN N | press X Y | move X Y | release X Y | " +
             "key escape | home | resume | screenoff | screen [ROOT] [all] | quit";
 
         /// <summary>
@@ -86,8 +86,9 @@ namespace Player
 
         /// <summary>
         /// Invokes the public METHOD on the first component, at the object or above
-        /// it, that has it (game scripts first), as a wired button would; a disabled button ignores
-        /// the click.
+        /// it, that has it (game scripts first), as a wired button would; on a dropdown, METHOD is
+        /// the number of the option to pick (from 0). A disabled button, or an object under a
+        /// CanvasGroup that lets taps through, ignores the click.
         /// </summary>
         static void Click(string path, string method, string arg, TextWriter output)
         {
@@ -96,6 +97,19 @@ namespace Player
             if (button != null && (!button.enabled || !button.interactable))
             {
                 output.WriteLine("click ignored: the button at " + path + " is disabled");
+                return;
+            }
+            for (var t = go.transform; t != null; t = t.parent)
+                if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && !g.blocksRaycasts)
+                {
+                    output.WriteLine("click ignored: the object at " + path + " is under a CanvasGroup that does not block raycasts");
+                    return;
+                }
+            var dropdown = go.GetComponent<Dropdown>();
+            if (dropdown != null && int.TryParse(method, out int option))
+            {
+                if (option < 0 || option >= dropdown.options.Count) throw new CommandException("no option " + option + " in the dropdown at " + path);
+                dropdown.value = option;
                 return;
             }
             for (var t = go.transform; t != null; t = t.parent)

@@ -332,6 +332,8 @@ namespace Player
                     break;
                 case SwitchLanguage s:
                     s.dropDownItem.captionText = Node("Label", s.dropDownItem.transform, typeof(Text)).GetComponent<Text>();
+                    // The scene's wiring: a value change of the dropdown calls ChangeValue.
+                    s.dropDownItem.onValueChanged.AddPersistentListener(s, "ChangeValue");
                     break;
             }
         }

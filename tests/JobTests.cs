@@ -243,7 +243,8 @@ namespace Tests
             Assert.Equal(!noAds, Logged("[ad] rewarded video GAME_BONUS"));
             AssertBonus(type, props);
             Assert.Equal(1, GameView2.Instance.adRewardCount);
-            Assert.False(Get<CanvasGroup>(Hud + "/adRewardCG").blocksRaycasts);
+            Assert.Contains("click ignored", Click(Hud + "/adRewardCG/adRewardGO" + (type + 1), "RewardButton", type));
+            Assert.Equal(1, GameView2.Instance.adRewardCount);
         }
 
         [Fact]
@@ -461,8 +462,8 @@ namespace Tests
             Boot();
             Assert.Equal("Remove Ads", TextAt(Start + "/removeAdBtn/removeAdText"));
             Assert.Equal("中文简体", TextAt(Start + "/SwitchLanguage/dropDownItem/Label"));
-            Get<Dropdown>(Start + "/SwitchLanguage/dropDownItem").value = 0;
-            Click(Start + "/SwitchLanguage", "ChangeValue");
+            Click(Start + "/SwitchLanguage/dropDownItem", "1");
+            Assert.Equal("中文繁体", TextAt(Start + "/SwitchLanguage/dropDownItem/Label"));
             Assert.Equal("Remove Ads", TextAt(Start + "/removeAdBtn/removeAdText"));
             Click(Start + "/shopBtn", "ShopButtonClick");
             Run("frames 30");
@@ -471,8 +472,7 @@ namespace Tests
             Run("frames 30");
             Assert.Equal("去除广告", TextAt(Start + "/removeAdBtn/removeAdText"));
 
-            Get<Dropdown>(Start + "/SwitchLanguage/dropDownItem").value = 2;
-            Click(Start + "/SwitchLanguage", "ChangeValue");
+            Click(Start + "/SwitchLanguage/dropDownItem", "2");
             Assert.Equal("Shop", ZHLocalization.GetString("key_014"));
             Assert.Equal("key_unknown", ZHLocalization.GetString("key_unknown"));
         }

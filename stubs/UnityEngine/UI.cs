@@ -5,13 +5,24 @@ using UnityEngine.Events;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction<T0>(T0 arg0);
-
+    /// <summary>
+    /// Calls the methods wired to it in the scene: an object and the name of its method, which takes
+    /// the value or nothing. Instantiate points a copy's calls at the copied objects.
+    /// </summary>
     [Serializable]
     public class UnityEvent<T0>
     {
-        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
+        [Serializable] class Call { public UnityEngine.Object target; public string method; }
+        readonly List<Call> calls = new List<Call>();
+        public void AddPersistentListener(UnityEngine.Object target, string method) { calls.Add(new Call { target = target, method = method }); }
+        public void Invoke(T0 arg0)
+        {
+            foreach (var c in calls.ToArray())
+            {
+                var m = c.target.GetType().GetMethod(c.method);
+                m.Invoke(c.target, m.GetParameters().Length == 0 ? null : new object[] { arg0 });
+            }
+        }
     }
 }
 
