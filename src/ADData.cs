@@ -62,8 +62,8 @@ public class ADData
 	{
 		if(ADDatas.ContainsKey(id))
 			return (ADData)ADDatas[id];
-		// An unknown id gets a fresh Banner entry with an empty id, and the constructor also
-		// stores it in ADDatas.
-		return new ADData(string.Empty, ADData.ADType.Banner);
+		// An unknown id gets a fresh Banner entry, which the constructor stores in ADDatas under
+		// that id.
+		return new ADData(id, ADData.ADType.Banner);
 	}
 }

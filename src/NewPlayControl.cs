@@ -16,8 +16,10 @@ public class NewPlayControl : MonoBehaviour
 
     void Awake()
     {
-        // Every Awake stores NewPlayer as true. It turns false only when a tutorial shot finishes.
-        NewPlayer = true;
+        // The first Awake stores NewPlayer as true. It turns false when a tutorial shot finishes,
+        // and later launches keep that.
+        if (!PlayerPrefs.HasKey("NewPlayer"))
+            NewPlayer = true;
         Instance = this;
         // Stays hidden until Open. Start then runs on the first activation.
         gameObject.SetActive(false);

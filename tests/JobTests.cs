@@ -168,6 +168,7 @@ namespace Tests
             Run("frames 2");
             Assert.Equal(2, GameView2.Instance.passRow);
             Assert.Equal(saved, Boxes());
+            Assert.False(NewPlayControl.NewPlayer);
 
             for (int i = 0; i < 12 && !On(end2); i++)
                 Shoot();

@@ -132,6 +132,9 @@ namespace Tests
             Boot();
             var abt = NormetiaAbtConfig<InsertAbt>.Get("GAME_OVER");
             Assert.Equal((1, 10, 3600, 30), (abt.open, abt.maxTimes, abt.cdSeconds, abt.ttl));
+            var ad = ADData.Get("GAME_OVER");
+            Assert.Same(ad, ADData.Get("GAME_OVER"));
+            Assert.Equal(10, ad.maxTimes);
             Assert.Equal("closed", ShowInsert("GAME_OVER"));
             Assert.Equal(1, PlayerPrefs.GetInt("InsertAdMaxTimesGAME_OVER"));
             Assert.Equal("no ad", ShowInsert("GAME_OVER"));
