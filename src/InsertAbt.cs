@@ -58,7 +58,7 @@ public class InsertAbt : NormetiaAbtConfig<InsertAbt>
 			PlayerPrefs.SetInt("InsertAdMaxTimes"+adid, 0);
 		}
         //展示
-        if (PlayerPrefs.GetInt("InsertAdMaxTimes"+adid, 0) > maxTimes) {
+        if (PlayerPrefs.GetInt("InsertAdMaxTimes"+adid, 0) >= maxTimes) {
 			Debug.Log("InsertAdMaxTimes"+adid + ":" + maxTimes);
 			Debug.Log("InsertAdTimes > " + maxTimes);
 			cbi.Run(CallBackManager.ADResult.没有广告);

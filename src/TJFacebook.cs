@@ -64,6 +64,7 @@ public class TJFacebook : MonoBehaviour
 				else
 				{
 					Debug.Log("TJFacebook ShareError = " + result.Error);
+					cbi.Run(CallBackManager.ShareResult.失败);
 				}
 			}
 		);

@@ -50,6 +50,7 @@ public class TJReYunAPI : MonoBehaviour
         {
             Debug.Log(www.error);
         }
+        www.Dispose();
     }
 
     /// <summary>

@@ -130,9 +130,7 @@ namespace SnakeBalls
         public void StartBallButtonClick()
         {
             UISceneManager.Instance.CallStartBall();
-            // Ball mode logs "home_normal" to one analytics service but "home_ballbreaker" to the
-            // other.
-            TJNormetiaAnalysis.Log("T06", "home_normal");
+            TJNormetiaAnalysis.Log("T06", "home_ballbreaker");
             TJGA.Event("home_ballbreaker");
         }
 

@@ -145,6 +145,7 @@ namespace SnakeBalls
                         if (preSceneObj != null)
                         {
                             curSceneObj = preSceneObj;
+                            preSceneObj = null;
                         }
                     });
             }
@@ -154,6 +155,7 @@ namespace SnakeBalls
                 if (preSceneObj != null)
                 {
                     curSceneObj = preSceneObj;
+                    preSceneObj = null;
                 }
             }
         }
@@ -307,14 +309,21 @@ namespace SnakeBalls
             }
 
             isChange = false;
-            // The lambda is added on every Awake and never removed. Each scene reload adds one
-            // more subscriber, which still refers to the destroyed manager.
-            ScoreManager.onBestScoreChange += () =>
-            {
-                isChange = true;
-            };
+            // Subscribed on every Awake and removed in OnDestroy, so a scene reload leaves no
+            // subscriber behind.
+            ScoreManager.onBestScoreChange += BestScoreChange;
             isBuy = false;
             isGameState = false;
+        }
+
+        void OnDestroy()
+        {
+            ScoreManager.onBestScoreChange -= BestScoreChange;
+        }
+
+        private void BestScoreChange()
+        {
+            isChange = true;
         }
 
         public void ShowStartView()

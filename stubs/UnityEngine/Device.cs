@@ -148,7 +148,7 @@ namespace UnityEngine
         public static void ShowLeaderboardUI() { }
     }
 
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         public static readonly List<(string url, string body)> Requests = new List<(string url, string body)>();
         readonly int frame;
@@ -165,6 +165,7 @@ namespace UnityEngine
         public string text => "";
         public override bool keepWaiting => !isDone;
         public override string ToString() => "WWW(" + url + ")";
+        public void Dispose() { }
     }
 
     public class AndroidJavaObject
