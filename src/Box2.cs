@@ -52,7 +52,7 @@ public class Box2 : RowItem
 
     static Color[] DefaultGradeColor = null;
 
-    public static void GetDefaultGradeColor()
+    public static void PickDefaultGradeColor()
     {
         DefaultGradeColor = GradeColorList[UnityEngine.Random.Range(0, GradeColorList.Length)];
     }
@@ -231,7 +231,7 @@ public class Box2 : RowItem
     #endregion
 
     #region block颜色管理
-    int randColorNum;
+    int colorIndex;
     int divisions;
     int Nextcolor;
 
@@ -241,40 +241,40 @@ public class Box2 : RowItem
         // GradeColor[5].
         if (hp <= 5)
         {
-            randColorNum = 0;
+            colorIndex = 0;
             Nextcolor = 0;
         }
         else if (hp >= 6 && hp <= 12)
         {
-            randColorNum = 1;
+            colorIndex = 1;
             Nextcolor = 0;
             divisions = 15;
         }
         else if (hp >= 13 && hp <= 30)
         {
-            randColorNum = 2;
+            colorIndex = 2;
             Nextcolor = 1;
             divisions = 25;
         }
         else if (hp >= 31 && hp <= 49)
         {
-            randColorNum = 3;
+            colorIndex = 3;
             Nextcolor = 2;
             divisions = 45;
         }
         else if (hp >= 50 && hp <= 70)
         {
-            randColorNum = 4;
+            colorIndex = 4;
             Nextcolor = 3;
             divisions = 65;
         }
         else if (hp >= 71)
         {
-            randColorNum = 5;
+            colorIndex = 5;
             Nextcolor = 4;
             divisions = 80;
         }
-        boxImage.color = GradeColor[randColorNum];
+        boxImage.color = GradeColor[colorIndex];
 
     }
     #endregion

@@ -126,7 +126,7 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         // Log base 2 turns the theme flag into an index. For example, 8 becomes 3.
         ballThemeIndex = (int)Mathf.Log(GameData.SelectTheme, 2);
         coinText.text = PrefData.GetCoins().ToString();
-        Box2.GetDefaultGradeColor();
+        Box2.PickDefaultGradeColor();
 
         GameData.LoadGameProgress();
 
@@ -134,7 +134,7 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         {
             // Each row passed moved the content down 100, so a restored game starts at that
             // offset.
-            boxContent.localPosition = Vector2.down * passRow * 100;
+            boxContent.localPosition = Vector2.down * passRow * SpacingY;
             GameView.Instance.ShowRewardButton();
         }
         else
@@ -236,9 +236,8 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             shotPower = dir.normalized * 9;
             shotPointer.gameObject.SetActive(true);
             shotPointer.transform.localPosition = shotPosition;
-            // 57.29578 converts radians to degrees. Subtracting 90 makes a straight-up aim (atan2
-            // = 90) a rotation of 0.
-            shotPointer.transform.localRotation = Quaternion.Euler(0, 0, Mathf.Atan2(dir.y, dir.x) * 57.29578f - 90);
+            // Subtracting 90 makes a straight-up aim (atan2 = 90) a rotation of 0.
+            shotPointer.transform.localRotation = Quaternion.Euler(0, 0, Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg - 90);
             // Speed is fixed at 9, so this always passes (9 - 6) / 3 = 1.
             shotPointer.Set((shotPower.magnitude - 6) / 3);
             ShowBallNum();
@@ -335,11 +334,11 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
                 }
             }
         }
-        var temball = ColliderMessage.TriggerCollision2D.gameObject.GetComponent<TempBall>();
-        if (temball != null && tempBallList.IndexOf(temball) < 0)
+        var tempBall = ColliderMessage.TriggerCollision2D.gameObject.GetComponent<TempBall>();
+        if (tempBall != null && tempBallList.IndexOf(tempBall) < 0)
         {
-            temball.rb2D.velocity = Vector2.zero;
-            tempBallList.Add(temball);
+            tempBall.rb2D.velocity = Vector2.zero;
+            tempBallList.Add(tempBall);
         }
     }
 
@@ -379,17 +378,17 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             if (delayAddCount == tempBallList.Count)
             {
                 //所有球同时来回收
-                foreach (TempBall temball in tempBallList)
+                foreach (TempBall tempBall in tempBallList)
                 {
-                    temball.transform.DOLocalMove(shotPosition, 0.3f);
+                    tempBall.transform.DOLocalMove(shotPosition, 0.3f);
                 }
                 yield return new WaitForSeconds(0.3f);
-                foreach (TempBall temball in tempBallList)
+                foreach (TempBall tempBall in tempBallList)
                 {
                     // Each collected temp ball becomes a real ball. AddBall also marks it ready,
                     // so the next turn can start.
                     AddBall(shotPosition);
-                    Destroy(temball.gameObject);
+                    Destroy(tempBall.gameObject);
                 }
                 PrefabManager.New("AddBallTag").GetComponent<AddBallTag>().Set(transform, shotPosition + Vector2.up * 50, "+" + delayAddCount);
                 tempBallList.Clear();
@@ -569,7 +568,7 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
                 //位置随机出现
                 if (tempRowItems[i] == null)
                 {
-                    tempRowItems[i] = AddBox(tempRowBoxesPos[i], passRow); ;
+                    tempRowItems[i] = AddBox(tempRowBoxesPos[i], passRow);
                 }
             }
         }
@@ -581,18 +580,18 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     private void ManageDifficulty()
     {
         //移除Box的次数
-        int exNumb = 0;
+        int removeAttempts = 0;
         // 60% of the time this makes 4 to 6 removal attempts, otherwise 1 to 5. Each attempt tries
         // up to two random slots, so repeats can remove fewer boxes.
         if (Random.Range(0, 10) >= 4)
         {
-            exNumb = Random.Range(4, 7);
+            removeAttempts = Random.Range(4, 7);
         }
         else
         {
-            exNumb = Random.Range(1, 6);
+            removeAttempts = Random.Range(1, 6);
         }
-        for (int i = 0; i < exNumb; i++)
+        for (int i = 0; i < removeAttempts; i++)
         {
             int pos = Random.Range(0, tempRowItems.Length);
             if (tempRowItems[pos] != null)
@@ -644,9 +643,7 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         Round = passRow;
 
         //改变的是index所指的值，生成顺序就变化
-        List<int> indexList;
-        List<int> indexStart = new List<int>() { 0, 1, 2, 3, 4, 5, 6 };
-        indexList = indexStart;
+        List<int> indexList = new List<int>() { 0, 1, 2, 3, 4, 5, 6 };
         for (int i = 0; i < indexList.Count; i++)
         {
             // Swapping every slot with a random slot gives a random column order for this row's
@@ -682,11 +679,9 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             }
         }
         numToInstantiate -= twice;
-        //方块点
-        int birthPoints = 0;//存储随机出生点数
 
         //每行down时产生
-        boxContent.DOLocalMoveY(boxContent.localPosition.y - 100, 0.5f);
+        boxContent.DOLocalMoveY(boxContent.localPosition.y - SpacingY, 0.5f);
         foreach (Box2 box in boxes)
         {
             box.ColorDown();
@@ -700,7 +695,7 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             }
         }
         // As the last sibling, the prop layer draws over the boxes.
-        propContent.transform.SetAsLastSibling();
+        propContent.SetAsLastSibling();
         if (passRow > 1)
         {
             SoundManager.Play(SoundManager.SoundType.marimba, 1);
@@ -726,7 +721,7 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         Prop prop = Prop.Create(pt);
         prop.transform.SetParent(propContent, false);
         //从右边开始排列
-        prop.transform.localPosition = Vector3.up * 100 * (4 + passRow) + Vector3.right * 100f * (3 - pos);
+        prop.transform.localPosition = Vector3.up * SpacingY * (4 + passRow) + Vector3.right * SpacingX * (3 - pos);
         prop.X = pos;
         prop.Y = passRow;
         return prop;
@@ -736,7 +731,7 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         Box2 box = PrefabManager.New("Box2").GetComponent<Box2>();
         box.transform.SetParent(boxContent, false);
         //从右边开始排列
-        box.transform.localPosition = Vector3.up * 100 * (4 + passRow) + Vector3.right * 100f * (3 - pos);
+        box.transform.localPosition = Vector3.up * SpacingY * (4 + passRow) + Vector3.right * SpacingX * (3 - pos);
         box.Y = passRow;
         box.X = pos;
         box.SetHP(hp);
@@ -847,8 +842,8 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         ball2.transform.SetParent(ballContent, false);
         ball2.transform.position = prop.transform.position;
         ball2.ballImage.color = Color.red;
-        var s = Random.Range(0, 30) * (Random.Range(0, 2) * 2 - 1);
-        ball2.rb2D.velocity = Quaternion.Euler(0, 0, s) * ball.rb2D.velocity;
+        var angle = Random.Range(0, 30) * (Random.Range(0, 2) * 2 - 1);
+        ball2.rb2D.velocity = Quaternion.Euler(0, 0, angle) * ball.rb2D.velocity;
     }
 
     public void CheckAddScatter(Ball2 ball)
@@ -861,16 +856,16 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             int row = Pos2Row(ball.transform.localPosition);
             // Ball space and box space differ by the content offset of -100 * passRow, so ball row
             // r lines up with box row passRow + r.
-            int ry = passRow + row;
+            int boxRow = passRow + row;
             int col = ball.rb2D.velocity.x > 0 ? 6 : 0;
-            // Returns false for the lowest visible row (-8) and below.
-            if (row > -8 && !props.Find((item) => { return item.X == col && item.Y == ry; }))
+            // The check fails for the lowest visible row (-8) and below.
+            if (row > -8 && !props.Find((item) => { return item.X == col && item.Y == boxRow; }))
             {
                 Prop prop = Prop.Create(Prop.PropType.Scatter);
                 prop.transform.SetParent(propContent, false);
-                prop.transform.localPosition = Vector3.up * 100 * (4 + ry) + Vector3.right * 100 * (3 - col);
+                prop.transform.localPosition = Vector3.up * SpacingY * (4 + boxRow) + Vector3.right * SpacingX * (3 - col);
                 prop.X = col;
-                prop.Y = ry;
+                prop.Y = boxRow;
             }
         }
     }
@@ -879,7 +874,7 @@ public class GameView2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         Prop prop = Prop.Create(pt);
         prop.transform.SetParent(propContent, false);
-        prop.transform.localPosition = Vector3.up * 100 * (4 + y) + Vector3.right * 100 * (3 - x);
+        prop.transform.localPosition = Vector3.up * SpacingY * (4 + y) + Vector3.right * SpacingX * (3 - x);
         prop.X = x;
         prop.Y = y;
         return prop;
