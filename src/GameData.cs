@@ -98,7 +98,7 @@ public class GameData
 	{
 		// Expects "#RRGGBB". The first character is skipped and alpha stays 1. For example,
 		// "#FF8000" gives (1, 0.502, 0). Shorter strings or non-hex digits throw.
-		return new Color((float)int.Parse(h.Substring(1, 2), NumberStyles.HexNumber) / 255f, (float)int.Parse(h.Substring(3, 2), NumberStyles.HexNumber) / 255f, (float)int.Parse(h.Substring(5, 2), NumberStyles.HexNumber) / 255f);
+		return new Color(int.Parse(h.Substring(1, 2), NumberStyles.HexNumber) / 255f, int.Parse(h.Substring(3, 2), NumberStyles.HexNumber) / 255f, int.Parse(h.Substring(5, 2), NumberStyles.HexNumber) / 255f);
 	}
 
 	public static string C2H(Color c)
@@ -361,14 +361,14 @@ public class GameData
 			// TryParse on a missing line (null) gives 0 or false instead of throwing. The Parse
 			// calls throw on a short or bad file.
 			int.TryParse(streamReader.ReadLine(), out passRow);
-			string[] array = streamReader.ReadLine().Split('|');
-			GameView2.Instance.shotPosition = new Vector2(float.Parse(array[0]), float.Parse(array[1]));
-			int num = int.Parse(streamReader.ReadLine());
-			while (num > 0)
+			string[] shotParts = streamReader.ReadLine().Split('|');
+			GameView2.Instance.shotPosition = new Vector2(float.Parse(shotParts[0]), float.Parse(shotParts[1]));
+			int ballCount = int.Parse(streamReader.ReadLine());
+			while (ballCount > 0)
 			{
 				// Every restored ball starts at the saved shot position.
 				GameView2.Instance.AddBall(GameView2.Instance.shotPosition);
-				num--;
+				ballCount--;
 			}
 			bool.TryParse(streamReader.ReadLine(), out GameView2.Instance.revived);
 			int.TryParse(streamReader.ReadLine(), out GameView2.Instance.adRewardCount);
@@ -379,19 +379,19 @@ public class GameData
 			streamReader = File.OpenText(GameProgressPath_Box);
 			// Where WriteLine ends lines with "\r\n", each entry keeps a trailing '\r'. int.Parse
 			// allows trailing white space, so the last field still reads.
-			string[] array2 = streamReader.ReadToEnd().Trim().Split('\n');
-			foreach (string text in array2)
+			string[] boxLines = streamReader.ReadToEnd().Trim().Split('\n');
+			foreach (string line in boxLines)
 			{
 				// An empty file trims to one empty entry, which is skipped here.
-				if (!string.IsNullOrEmpty(text))
+				if (!string.IsNullOrEmpty(line))
 				{
-					string[] array3 = text.Split('|');
+					string[] fields = line.Split('|');
 					// The saved row is passed through passRow, since AddBox takes only the column
 					// and max HP.
-					GameView2.Instance.passRow = int.Parse(array3[0]);
-					Box2 box = GameView2.Instance.AddBox(int.Parse(array3[1]), int.Parse(array3[2]));
+					GameView2.Instance.passRow = int.Parse(fields[0]);
+					Box2 box = GameView2.Instance.AddBox(int.Parse(fields[1]), int.Parse(fields[2]));
 					// The saved hp is applied after AddBox and then redrawn.
-					box.hp = int.Parse(array3[3]);
+					box.hp = int.Parse(fields[3]);
 					box.RefreshUI();
 				}
 			}
@@ -400,14 +400,14 @@ public class GameData
 		if (File.Exists(GameProgressPath_Prop))
 		{
 			streamReader = File.OpenText(GameProgressPath_Prop);
-			string[] array4 = streamReader.ReadToEnd().Trim().Split('\n');
-			foreach (string text2 in array4)
+			string[] propLines = streamReader.ReadToEnd().Trim().Split('\n');
+			foreach (string line in propLines)
 			{
-				if (!string.IsNullOrEmpty(text2))
+				if (!string.IsNullOrEmpty(line))
 				{
-					string[] array5 = text2.Split('|');
-					GameView2.Instance.passRow = int.Parse(array5[0]);
-					GameView2.Instance.AddProp(int.Parse(array5[1]), (Prop.PropType)int.Parse(array5[2]));
+					string[] fields = line.Split('|');
+					GameView2.Instance.passRow = int.Parse(fields[0]);
+					GameView2.Instance.AddProp(int.Parse(fields[1]), (Prop.PropType)int.Parse(fields[2]));
 				}
 			}
 			streamReader.Close();

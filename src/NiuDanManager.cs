@@ -61,9 +61,8 @@ public class NiuDanManager : MonoBehaviour
             else
             {
                 StopEggButtonAni();
-                // Ticks are 100 ns, so 60*60*10,000,000 is one hour; this literal matches
-                // playCDTime and must be kept in step with it by hand.
-                PlayerPrefs.SetString(cdTargetTimeKey, (DateTime.Now.Ticks + (60 * 60 * 10000000L)).ToString());
+                // The cooldown ends playCDTime seconds (one hour) from now.
+                PlayerPrefs.SetString(cdTargetTimeKey, (DateTime.Now.Ticks + playCDTime * TimeSpan.TicksPerSecond).ToString());
                 // Coroutines started by name can only be stopped by name, so stopping first keeps
                 // a single countdown running.
                 StopCoroutine("CheckTimer");
@@ -122,23 +121,23 @@ public class NiuDanManager : MonoBehaviour
     }
     public void OpenPanelButton()
     {
-        NiuDanPanel.gameObject.SetActive(true);
+        NiuDanPanel.SetActive(true);
         startPlayButton.gameObject.SetActive(true);
-        doingButton.gameObject.SetActive(false);
+        doingButton.SetActive(false);
     }
     public void ClosePanelButton()
     {
-        NiuDanPanel.gameObject.SetActive(false);
+        NiuDanPanel.SetActive(false);
     }
     private void PlayEggButtonAni()
     {
         // Incremental loops keep shaking forever until StopEggButtonAni kills the tween.
-        eggButtonObj.transform.Find("Image").transform.DOShakeRotation(1f * 3, new Vector3(0, 0, 36), 4, 90).SetLoops(-1, LoopType.Incremental);
+        eggButtonObj.transform.Find("Image").DOShakeRotation(3f, new Vector3(0, 0, 36), 4, 90).SetLoops(-1, LoopType.Incremental);
     }
     private void StopEggButtonAni()
     {
         eggButtonObj.transform.Find("Image").DOKill();
-        eggButtonObj.transform.Find("Image").transform.localEulerAngles = Vector3.zero;
+        eggButtonObj.transform.Find("Image").localEulerAngles = Vector3.zero;
     }
     IEnumerator CheckTimer()
     {
@@ -206,9 +205,9 @@ public class NiuDanManager : MonoBehaviour
             playCountInOneDay++;
             StopEggButtonAni();
             startPlayButton.gameObject.SetActive(false);
-            doingButton.gameObject.SetActive(true);
+            doingButton.SetActive(true);
             CheckLuckyDraw();
-            if (playCountInOneDay >= 5)
+            if (playCountInOneDay >= playCountInOneDayMax)
             {
                 HideEggButton();
             }
@@ -231,11 +230,11 @@ public class NiuDanManager : MonoBehaviour
     {
         int skin = PrefData.GetLuckdrawSkin();
         // Range with ints excludes the upper bound, so +1 makes 20 reachable: 5 to 20 coins.
-        int num = UnityEngine.Random.Range(getCoinMin, getCoinMax + 1);
-        bool hasGetSKin = PlayerPrefs.GetInt(getSkinKey, 0) == 1;
+        int coins = UnityEngine.Random.Range(getCoinMin, getCoinMax + 1);
+        bool gotSkinToday = PlayerPrefs.GetInt(getSkinKey, 0) == 1;
         int getCoinTimes = PlayerPrefs.GetInt(getCoinTimesKey, 0);
         // A skin, chanced or forced after 5 coin draws, is given only while one is left (skin >= 0).
-        if (!hasGetSKin && skin >= 0 && (UnityEngine.Random.Range(0, 1f) <= 0.1f || getCoinTimes >= 5))
+        if (!gotSkinToday && skin >= 0 && (UnityEngine.Random.Range(0, 1f) <= 0.1f || getCoinTimes >= mustBeThemeCount))
         {
             PlayerPrefs.SetInt(getSkinKey, 1);
             PlayerPrefs.SetInt(getCoinTimesKey, 0);
@@ -245,14 +244,14 @@ public class NiuDanManager : MonoBehaviour
         else
         {
             PlayerPrefs.SetInt(getCoinTimesKey, PlayerPrefs.GetInt(getCoinTimesKey, 0) + 1);
-            StartCoroutine(PlayLuckyDrawAni(0, num));
+            StartCoroutine(PlayLuckyDrawAni(0, coins));
         }
     }
     IEnumerator PlayLuckyDrawAni(int type, int num)
     {
         Debug.Log("开始播放动画");
         // The lever turns to 230 degrees while capsules tumble and to 310 degrees when they stop.
-        DOTween.To(() => yaoGan.transform.localEulerAngles, x => yaoGan.transform.localEulerAngles = x, new Vector3(0, 0, 230), 0.1f);
+        DOTween.To(() => yaoGan.localEulerAngles, x => yaoGan.localEulerAngles = x, new Vector3(0, 0, 230), 0.1f);
         for (int i = 0; i < rigidbody2Ds.Length; i++)
         {
             // Reset before enabling simulation so every draw starts from the same pile.
@@ -264,7 +263,7 @@ public class NiuDanManager : MonoBehaviour
             rigidbody2Ds[i].simulated = true;
         }
         // 18 rounds over every capsule, each followed by a 30 to 80 ms wait, so the shake lasts
-        // roughly a few seconds times the capsule count.
+        // about a second per capsule.
         for (int j = 0; j < 18; j++)
         {
             for (int i = 0; i < rigidbody2Ds.Length; i++)
@@ -280,7 +279,7 @@ public class NiuDanManager : MonoBehaviour
             }
         }
         Debug.Log("结束播放动画");
-        DOTween.To(() => yaoGan.transform.localEulerAngles, x => yaoGan.transform.localEulerAngles = x, new Vector3(0, 0, 310), 0.1f);
+        DOTween.To(() => yaoGan.localEulerAngles, x => yaoGan.localEulerAngles = x, new Vector3(0, 0, 310), 0.1f);
         yield return new WaitForSeconds(1f);
         for (int i = 0; i < rigidbody2Ds.Length; i++)
         {
@@ -313,20 +312,20 @@ public class NiuDanManager : MonoBehaviour
             getRewardPanel.Find("Snake").gameObject.SetActive(true);
             // FindIndex returns -1 when no config entry has this skin index, and the Infos lookups
             // below would then throw.
-            int skinIndex = SkinConfig.Instance.Infos.FindIndex(s => s.skinIndex == num);
+            int infoIndex = SkinConfig.Instance.Infos.FindIndex(s => s.skinIndex == num);
             PrefData.BoughtSkin(num);
             PrefData.UpdateCurrentSkin(num);
             SnakeBalls.BallSnake.Instance.UpdataSkin();
             SnakeBalls.UISceneManager.Instance.CoinPriceMin();
             // The menu skin item is refreshed too, so it shows the skin just equipped.
             transform.parent.Find("SkinItem").GetComponent<Skin>().
-                Init(SkinConfig.Instance.Infos[skinIndex].skinIndex, SkinConfig.Instance.Infos[skinIndex].skinPrice, SkinConfig.Instance.Infos[skinIndex].skinDes,
-                    SkinConfig.Instance.Infos[skinIndex].skinGetWay, SkinConfig.Instance.Infos[skinIndex].skinKind,
-                    SkinConfig.Instance.Infos[skinIndex].bodyElementCount, SkinConfig.Instance.Infos[skinIndex].skinType);
+                Init(SkinConfig.Instance.Infos[infoIndex].skinIndex, SkinConfig.Instance.Infos[infoIndex].skinPrice, SkinConfig.Instance.Infos[infoIndex].skinDes,
+                    SkinConfig.Instance.Infos[infoIndex].skinGetWay, SkinConfig.Instance.Infos[infoIndex].skinKind,
+                    SkinConfig.Instance.Infos[infoIndex].bodyElementCount, SkinConfig.Instance.Infos[infoIndex].skinType);
             getRewardPanel.Find("Snake").GetComponent<NiuDanSkin>().
-                Init(SkinConfig.Instance.Infos[skinIndex].skinIndex, SkinConfig.Instance.Infos[skinIndex].skinPrice, SkinConfig.Instance.Infos[skinIndex].skinDes,
-                    SkinConfig.Instance.Infos[skinIndex].skinGetWay, SkinConfig.Instance.Infos[skinIndex].skinKind,
-                    SkinConfig.Instance.Infos[skinIndex].bodyElementCount, SkinConfig.Instance.Infos[skinIndex].skinType);
+                Init(SkinConfig.Instance.Infos[infoIndex].skinIndex, SkinConfig.Instance.Infos[infoIndex].skinPrice, SkinConfig.Instance.Infos[infoIndex].skinDes,
+                    SkinConfig.Instance.Infos[infoIndex].skinGetWay, SkinConfig.Instance.Infos[infoIndex].skinKind,
+                    SkinConfig.Instance.Infos[infoIndex].bodyElementCount, SkinConfig.Instance.Infos[infoIndex].skinType);
         }
     }
     public void CloseGetRewardPanel()

@@ -96,15 +96,15 @@ public class PrefData : MonoBehaviour
 	/// </summary>
 	public static int GetSkinHave()
 	{
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < SkinConfig.Instance.Infos.Count; i++)
 		{
 			if (!IsLockedSkin(SkinConfig.Instance.Infos[i].skinIndex))
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
@@ -153,13 +153,7 @@ public class PrefData : MonoBehaviour
 	public static void BoughtSkin(int skinIndex)
 	{
 		PlayerPrefs.SetString(skinIndex.ToString(), "false");
-		TJGA.Event(string.Concat(new object[]
-		{
-			"BuySkin_",
-			(SkinType)skinIndex,
-			"_",
-			skinIndex
-		}));
+		TJGA.Event("BuySkin_" + (SkinType)skinIndex + "_" + skinIndex);
 	}
 
 	/// <summary>
@@ -282,34 +276,34 @@ public class PrefData : MonoBehaviour
 
 	public static int GetUnLockGameThemeCount()
 	{
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < Enum.GetNames(typeof(GameTheme)).Length; i++)
 		{
 			if (IsUnLockedGameTheme((GameTheme)i))
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
 	/// Returns the cheapest locked skin, or -1 when all are owned. A price of 0 keeps being
-	/// replaced, because num == 0 still counts as "nothing picked". Example: locked prices 300,
+	/// replaced, because lowestPrice == 0 still counts as "nothing picked". Example: locked prices 300,
 	/// 150, 150 give the first 150 skin.
 	/// </summary>
 	public static int GetLuckdrawSkin()
 	{
 		int result = -1;
-		int num = 0;
+		int lowestPrice = 0;
 		for (int i = 0; i < SkinConfig.Instance.Infos.Count; i++)
 		{
 			if (IsLockedSkin(SkinConfig.Instance.Infos[i].skinIndex))
 			{
-				if (SkinConfig.Instance.Infos[i].skinPrice < num || num == 0)
+				if (SkinConfig.Instance.Infos[i].skinPrice < lowestPrice || lowestPrice == 0)
 				{
 					result = SkinConfig.Instance.Infos[i].skinIndex;
-					num = SkinConfig.Instance.Infos[i].skinPrice;
+					lowestPrice = SkinConfig.Instance.Infos[i].skinPrice;
 				}
 			}
 		}

@@ -25,9 +25,9 @@ public class PrefabManager : MonoBehaviour
             return;
         }
         string[] list = Resources.Load<TextAsset>(FileName).text.Split('\n');
-        foreach (var i in list)
+        foreach (var path in list)
         {
-            Prefabs[i] = Resources.Load<GameObject>(i);
+            Prefabs[path] = Resources.Load<GameObject>(path);
         }
         isInit = true;
     }

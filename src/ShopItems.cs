@@ -72,30 +72,28 @@ public class ShopItems : MonoBehaviour
         }
         // The first locked price seeds the minimum. With no locked skins it stays 0, so every coin
         // count passes the start menu's dot check.
-        int tmpPrice = 0;
+        int minLockedPrice = 0;
         for (int i = 0; i < skins.Length; i++)
         {
             if (skins[i].IsLocked)
             {
-                tmpPrice = skins[i].SkinPrice;
+                minLockedPrice = skins[i].SkinPrice;
                 break;
             }
         }
         for (int i = 0; i < skins.Length; i++)
         {
-            if (skins[i].IsLocked && skins[i].SkinPrice <= tmpPrice)
-                tmpPrice = skins[i].SkinPrice;
+            if (skins[i].IsLocked && skins[i].SkinPrice <= minLockedPrice)
+                minLockedPrice = skins[i].SkinPrice;
         }
-        PrefData.SetPriceMin(tmpPrice);
-        tmpPrice = 0;
+        PrefData.SetPriceMin(minLockedPrice);
         isCreate = true;
         // Three items per row. For example, index 7 rounds down to 6 of 10 skins, giving 1 - 6/9 ≈
         // 0.33. A single skin divides by zero, and a missing current skin gives index -1 and a
         // position above 1.
-        int skinSelectIndex = SkinConfig.Instance.Infos.FindIndex(i => i.skinIndex == PrefData.GetCurrentSkin());
-        int indexAfterWork = skinSelectIndex - skinSelectIndex % 3;
-        float normalizedValue = 1 - (float)indexAfterWork / ((skins.Length - 1));
-        scroll.verticalNormalizedPosition = normalizedValue;
+        int skinSelectIndex = SkinConfig.Instance.Infos.FindIndex(info => info.skinIndex == PrefData.GetCurrentSkin());
+        int rowStartIndex = skinSelectIndex - skinSelectIndex % 3;
+        scroll.verticalNormalizedPosition = 1 - (float)rowStartIndex / (skins.Length - 1);
     }
 
    

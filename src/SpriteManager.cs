@@ -25,9 +25,9 @@ public class SpriteManager : MonoBehaviour
             return;
         }
         string[] list = Resources.Load<TextAsset>(FileName).text.Split('\n');
-        foreach (var i in list)
+        foreach (var path in list)
         {
-            Sprites[i] = Resources.Load<Sprite>(i);
+            Sprites[path] = Resources.Load<Sprite>(path);
         }
         isInit = true;
     }
