@@ -39,7 +39,7 @@ public class GamePauseView : MonoBehaviour
 
 	public void Continue()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public void Restart()

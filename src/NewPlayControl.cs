@@ -30,7 +30,7 @@ public class NewPlayControl : MonoBehaviour
         Course1.SetActive(true);
         Course2.SetActive(false);
         // The hand slides 200 units right over 1.5s and repeats forever.
-        hand.DOLocalMoveX(hand.transform.localPosition.x + 200, 1.5f).SetLoops(-1);
+        hand.DOLocalMoveX(hand.localPosition.x + 200, 1.5f).SetLoops(-1);
         Localization();
     }
 

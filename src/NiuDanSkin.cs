@@ -117,7 +117,7 @@ public class NiuDanSkin : MonoBehaviour
                 if (BodyElementCount == 3)
                 {
                     Body[1].sprite = Body[2].sprite = Body[3].sprite = Body[4].sprite = Resources.Load<Sprite>("Skin/Sprite/" + SkinIndex + "/0");
-                    // YYT2 heads with 3 elements are set to 85x85, others to 78x78.
+                    // YYT2 heads with 3 elements pass 85x85, others 78x78; UpdateElement ignores the size.
                     if (skinType == SkinType.YYT2)
                     {
                         UpdateElement(Body[0], new Vector2(85, 85), NBdyPosition[0]);

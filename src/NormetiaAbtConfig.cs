@@ -44,9 +44,9 @@ public class NormetiaAbtConfig<T> where T:NormetiaAbtConfig<T>{
 			// The constructor registers itself in ABTs, so the lookup below finds it.
 			Activator.CreateInstance(typeof(T), new object[]{id});
 		}
-		T datas = (T)ABTs[id];
+		T config = (T)ABTs[id];
 		// The config is re-read on every Get.
-		datas.GetConfig();
-		return datas;
+		config.GetConfig();
+		return config;
 	}
 }

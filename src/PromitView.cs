@@ -34,8 +34,8 @@ public class PromitView : MonoBehaviour
         // match the hierarchy exactly.
         dicfeCoin = transform.Find("deficeCoin").gameObject;
         dicfeCoin2 = transform.Find("deficeCoin2").gameObject;
-        dicfeCoin.gameObject.SetActive(false);
-        dicfeCoin2.gameObject.SetActive(false);
+        dicfeCoin.SetActive(false);
+        dicfeCoin2.SetActive(false);
     }
 
     /// <summary>
@@ -49,8 +49,8 @@ public class PromitView : MonoBehaviour
         this.NoAct = no;
         YesBtnText.text = yesText;
         NoBtnText.text = noText;
-        ToastObj.gameObject.SetActive(false);
-        HintObj.gameObject.SetActive(true);
+        ToastObj.SetActive(false);
+        HintObj.SetActive(true);
         this.dicfeCoin.SetActive(false);
         this.dicfeCoin2.SetActive(false);
     }
@@ -59,8 +59,8 @@ public class PromitView : MonoBehaviour
     {
         gameObject.SetActive(true);
         ToastText.text = msg;
-        HintObj.gameObject.SetActive(false);
-        ToastObj.gameObject.SetActive(true);
+        HintObj.SetActive(false);
+        ToastObj.SetActive(true);
         this.dicfeCoin.SetActive(false);
         this.dicfeCoin2.SetActive(false);
     }
@@ -90,9 +90,9 @@ public class PromitView : MonoBehaviour
     {
         gameObject.SetActive(true);
         this.dicfeCoin.SetActive(true);
-        HintObj.gameObject.SetActive(false);
-        ToastObj.gameObject.SetActive(false);
-        this.dicfeCoin2.gameObject.SetActive(false);
+        HintObj.SetActive(false);
+        ToastObj.SetActive(false);
+        this.dicfeCoin2.SetActive(false);
     }
     /// <summary>
     /// Only this offer sets isShow, and only OnCloseClick2 clears it. Closing through
@@ -101,9 +101,9 @@ public class PromitView : MonoBehaviour
     public void ShowDeficCoin2()
     {
         gameObject.SetActive(true);
-        this.dicfeCoin2.gameObject.SetActive(true);
-        HintObj.gameObject.SetActive(false);
-        ToastObj.gameObject.SetActive(false);
+        this.dicfeCoin2.SetActive(true);
+        HintObj.SetActive(false);
+        ToastObj.SetActive(false);
         this.dicfeCoin.SetActive(false);
         this.isShow = true;
         // The counter is shown out of 5, while ShopView caps ad rewards at 3.
@@ -128,9 +128,9 @@ public class PromitView : MonoBehaviour
     public void OnBuyCoinClick()
     {
         gameObject.SetActive(false);
-        HintObj.gameObject.SetActive(false);
-        ToastObj.gameObject.SetActive(false);
-        this.dicfeCoin2.gameObject.SetActive(false);
+        HintObj.SetActive(false);
+        ToastObj.SetActive(false);
+        this.dicfeCoin2.SetActive(false);
         this.dicfeCoin.SetActive(false);
         UISceneManager.Instance.OnBuyCoinView();
     }

@@ -23,7 +23,7 @@ public class TJSDK : MonoBehaviour
                 instance = (TJSDK)FindObjectOfType(typeof(TJSDK));
                 if (instance == null)
                 {
-                    GameObject go = GameObject.Instantiate(Resources.Load("TJSDK") as GameObject) as GameObject;
+                    GameObject go = GameObject.Instantiate(Resources.Load("TJSDK") as GameObject);
                     go.name = "TJSDK";
                     instance = go.AddComponent<TJSDK>();
                     DontDestroyOnLoad(go);
@@ -48,9 +48,9 @@ public class TJSDK : MonoBehaviour
 
     public int GetLoginTime()
     {
-        // Ticks are 100 ns units, and 10,000,000 of them make a second. For example, 125,000,000
+        // Ticks are 100 ns units, so dividing by TicksPerSecond gives seconds. For example, 125,000,000
         // ticks gives 12, with the fraction dropped.
-        return (int)((DateTime.Now.Ticks - loadTime) / 10000000);
+        return (int)((DateTime.Now.Ticks - loadTime) / TimeSpan.TicksPerSecond);
     }
 
     void Start()
@@ -64,13 +64,13 @@ public class TJSDK : MonoBehaviour
 
         // T05 carries the device id, best score, coins, skins owned and unlocked themes. "R" is
         // always 0.
-        var obj = new System.Collections.Generic.Dictionary<string, object>();
-        obj.Add("U", SystemInfo.deviceUniqueIdentifier);
-        obj.Add("S", PlayerPrefs.GetInt("BestScore", 0));
-        obj.Add("C", PrefData.GetCoins());
-        obj.Add("T", PrefData.GetSkinHave());
-        obj.Add("V", PrefData.GetUnLockGameThemeCount());
-        obj.Add("R", 0);
-        TJNormetiaAnalysis.Log("T05", obj);
+        var loginInfo = new System.Collections.Generic.Dictionary<string, object>();
+        loginInfo.Add("U", SystemInfo.deviceUniqueIdentifier);
+        loginInfo.Add("S", PlayerPrefs.GetInt("BestScore", 0));
+        loginInfo.Add("C", PrefData.GetCoins());
+        loginInfo.Add("T", PrefData.GetSkinHave());
+        loginInfo.Add("V", PrefData.GetUnLockGameThemeCount());
+        loginInfo.Add("R", 0);
+        TJNormetiaAnalysis.Log("T05", loginInfo);
     }
 }

@@ -102,11 +102,11 @@ public class EndView : MonoBehaviour {
         // hasRevive is set before the countdown, so the revive offer is shown only once per run.
         if (!GameView.Instance.hasRevive)
         {
-            reviveObj.gameObject.SetActive(true);
-            continueObj.gameObject.SetActive(true);
-            skinsGo.gameObject.SetActive(false);
+            reviveObj.SetActive(true);
+            continueObj.SetActive(true);
+            skinsGo.SetActive(false);
             endResult.gameObject.SetActive(false);
-            endPanel.gameObject.SetActive(false);
+            endPanel.SetActive(false);
 
             GetComponent<CanvasGroup>().alpha = 0;
             DOTween.To(() => GetComponent<CanvasGroup>().alpha, x => GetComponent<CanvasGroup>().alpha = x, 1, 0.5f)
@@ -153,11 +153,11 @@ public class EndView : MonoBehaviour {
 		    }
             UISceneManager.Instance.HidePreScene();
         });
-        reviveObj.gameObject.SetActive(false);
-        continueObj.gameObject.SetActive(false);
-        skinsGo.gameObject.SetActive(true);
+        reviveObj.SetActive(false);
+        continueObj.SetActive(false);
+        skinsGo.SetActive(true);
         endResult.gameObject.SetActive(true);
-        endPanel.gameObject.SetActive(true);
+        endPanel.SetActive(true);
         // Color takes components in 0..1, so 50 gives full opacity.
         shadow.color = new Color(shadow.color.r, shadow.color.g, shadow.color.b, 50);
         endPanel.SetActive(true);
@@ -182,7 +182,7 @@ public class EndView : MonoBehaviour {
     {
         reviveBtn.enabled = false;
         continueBtn.enabled = false;
-        endResult.transform.DOLocalMove(endResultPos + Vector3.up * 150, 0.3f).SetEase(Ease.Linear);
+        endResult.DOLocalMove(endResultPos + Vector3.up * 150, 0.3f).SetEase(Ease.Linear);
         continueText.transform.DOLocalMove(continueTextPos + Vector3.down * 50, 0.3f).SetEase(Ease.Linear);
         DOTween.To(() => GetComponent<CanvasGroup>().alpha, x => GetComponent<CanvasGroup>().alpha = x, 0, 0.3f).SetEase(Ease.Linear).
         OnComplete(delegate
@@ -224,8 +224,8 @@ public class EndView : MonoBehaviour {
                 }
             }
 
-            float mm = index / (float)(ShowedList._instance.skins.Length - 1);
-            DOTween.To(() => scroll.horizontalNormalizedPosition, x => scroll.horizontalNormalizedPosition =  x, mm, 0.5f);
+            float scrollPosition = index / (float)(ShowedList._instance.skins.Length - 1);
+            DOTween.To(() => scroll.horizontalNormalizedPosition, x => scroll.horizontalNormalizedPosition =  x, scrollPosition, 0.5f);
             ShowedList._instance.selectedTempSkin = index;
         }
         
@@ -253,7 +253,7 @@ public class EndView : MonoBehaviour {
                     .OnComplete(() =>
                 {
                     reviveObj.transform.DOKill();
-                    reviveObj.gameObject.SetActive(false);
+                    reviveObj.SetActive(false);
                 });
             }
             yield return new WaitForSeconds(1);

@@ -184,8 +184,8 @@ namespace SnakeBalls
 
         public void WatchAds()
         {
-            // This is the same limit of 3 as watchAdTimes. Once reached, no ad is requested.
-            if (PrefData.ADTimes >= 3)
+            // Once the limit is reached, no ad is requested.
+            if (PrefData.ADTimes >= watchAdTimes)
                 return;
             CallBackInfo callBackInfo = new CallBackInfo();
             callBackInfo.Add(CallBackManager.ADResult.发放奖励, delegate ()

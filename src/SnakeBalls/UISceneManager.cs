@@ -255,18 +255,18 @@ namespace SnakeBalls
             ShowEndView();
             string mode = "mode_normal";
             string challenge = "0";
-            int isChallenge = 0;
-            int mode_challenge_level = -1;
+            int playSeconds = 0;
+            int challengeCompleted = -1;
 
             // Elapsed whole seconds since the last round start: DateTime ticks are 100 ns, so
-            // dividing by 10,000,000 gives seconds. A round of 95.4 s logs 95. If no round started
+            // dividing by TicksPerSecond gives seconds. A round of 95.4 s logs 95. If no round started
             // since load, startTime is 0 and the value is the whole tick count in seconds.
-            isChallenge = (int)((DateTime.Now.Ticks - startTime) / 10000000); 
+            playSeconds = (int)((DateTime.Now.Ticks - startTime) / TimeSpan.TicksPerSecond); 
             if (ChallengeManager.CustomChallengeModel)
             {
                 challenge = "challenge" + (ChallengeManager.curChallengeIndex + 1);
                 mode = "mode_challenge";
-                mode_challenge_level = (ChallengeManager.CompletedChallenge ? 1 : 0);
+                challengeCompleted = (ChallengeManager.CompletedChallenge ? 1 : 0);
             }
 
             Dictionary<string, object> dictionary = new Dictionary<string, object>();
@@ -274,8 +274,8 @@ namespace SnakeBalls
             dictionary.Add("T",mode);
             dictionary.Add("G",challenge);
             dictionary.Add("U",SystemInfo.deviceUniqueIdentifier);
-            dictionary.Add("D",isChallenge);
-            dictionary.Add("P",mode_challenge_level);
+            dictionary.Add("D",playSeconds);
+            dictionary.Add("P",challengeCompleted);
             dictionary.Add("V", (int)PrefData.GetUseGameTheme());
             TJNormetiaAnalysis.Log("T09" , dictionary);
         }
@@ -468,7 +468,7 @@ namespace SnakeBalls
             dictionary.Add("S",PrefData.GetCurrentSkin());
             dictionary.Add("T",(ChallengeManager.CustomChallengeModel ? "mode_challenge" : "mode_normal"));
             dictionary.Add("U", SystemInfo.deviceUniqueIdentifier);
-            dictionary.Add("V",(ChallengeManager.CustomChallengeModel ? 0.ToString() : ((int)PrefData.GetUseGameTheme()).ToString()));
+            dictionary.Add("V",(ChallengeManager.CustomChallengeModel ? "0" : ((int)PrefData.GetUseGameTheme()).ToString()));
             dictionary.Add("G",0);       
             TJNormetiaAnalysis.Log("T08" , dictionary);
             // The state is set to Playing before GameStart and the scene switch, so code run by
@@ -487,7 +487,7 @@ namespace SnakeBalls
             dictionary.Add("S",PrefData.GetCurrentSkin());
             dictionary.Add("T","home_ballbreaker");
             dictionary.Add("U",SystemInfo.deviceUniqueIdentifier);
-            dictionary.Add("V",0.ToString());
+            dictionary.Add("V","0");
             dictionary.Add("G",0);
             TJNormetiaAnalysis.Log("T08" , dictionary);
             PKListener.State = GameState.Playing;
@@ -818,8 +818,8 @@ namespace SnakeBalls
         {
             // Requires Share/ShareImg to be importable as a readable Texture2D. EncodeToJPG fails
             // on a texture that is not readable.
-            Texture2D tp = (Texture2D)Resources.Load("Share/ShareImg");
-            byte[] bytes = tp.EncodeToJPG();
+            Texture2D shareTexture = (Texture2D)Resources.Load("Share/ShareImg");
+            byte[] bytes = shareTexture.EncodeToJPG();
             string filepath = string.Format("{0}/shareimg.jpg", Application.persistentDataPath);
             System.IO.File.WriteAllBytes(filepath, bytes);
             string title = "强烈安利 Snake Dash 这款游戏，全新的玩法，超好玩，简直有毒啊!";
@@ -840,9 +840,9 @@ namespace SnakeBalls
             TJShare.Share(callbackInfo);
         }
 
-        public void ShareCallback(bool b)
+        public void ShareCallback(bool success)
         {
-            if (b)
+            if (success)
             {
                 GameObject[] gos = GameObject.FindGameObjectsWithTag("SkinItem");
 
